@@ -1,0 +1,6 @@
+namespace LitJson {
+	/// <summary>
+	/// Takes no arguments and returns an IJsonWrapper.
+	/// </summary>
+	public delegate IJsonWrapper WrapperFactory ();
+}

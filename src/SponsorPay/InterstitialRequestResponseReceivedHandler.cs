@@ -1,0 +1,7 @@
+namespace SponsorPay
+{
+	/// <summary>
+	/// Same signature as the brand engage response handler: one bool.
+	/// </summary>
+	public delegate void InterstitialRequestResponseReceivedHandler (bool offersAvailable);
+}

@@ -1,0 +1,7 @@
+namespace SponsorPay
+{
+	/// <summary>
+	/// closeReason arrives as a string, not an enum value.
+	/// </summary>
+	public delegate void InterstitialStatusCloseHandler (string closeReason);
+}

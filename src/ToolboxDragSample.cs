@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members and uses SampleBase's behaviour unchanged.
+/// </summary>
+public class ToolboxDragSample : SampleBase {
+	
+}

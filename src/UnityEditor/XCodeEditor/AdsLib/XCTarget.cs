@@ -1,0 +1,19 @@
+using UnityEngine;
+using System;
+
+namespace UnityEditor.XCodeEditor.AdsLib
+{
+    /// <summary>
+    /// Dispose does nothing, so a using block around this releases nothing.
+    /// </summary>
+    public class XCTarget : IDisposable
+    {
+        public XCTarget()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

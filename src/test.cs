@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no effect.
+/// </summary>
+public class test : MonoBehaviour 
+{
+
+
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}
