@@ -126,7 +126,7 @@ public class AdjustPos : MonoBehaviour {
 
         // None leaves the transform untouched; every other alignment is converted back to world
         // space here.
-        if (align != AlignPos.None)
+        if (align != AlignPos.none)
             tr.position = CameraUI.ViewportToWorldPoint(pos);
     }
 

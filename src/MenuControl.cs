@@ -1,4 +1,3 @@
-using Elmenex.Commons;
 using UnityEngine;
 using SendMessageOptions = UnityEngine.SendMessageOptions;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;

@@ -72,7 +72,7 @@ public class SaveLoadData : MonoBehaviour {
         return defaultvalue;
     }
 
-    public static void saveFloat(string key, float value, bool savingtofile) {												//save data to memory / file
+    public static void saveFloat(string key, float value, bool savingtofile = false) {												//save data to memory / file
         // Stored with three decimals, so 1.23456 reads back as 1.235; the savingtofile flag is
         // ignored. Formatting and parsing both use the current culture.
         string datasave = value.ToString("0.000");
@@ -86,11 +86,11 @@ public class SaveLoadData : MonoBehaviour {
         return defaultvalue;
     }
 
-    public static void saveString(string key, string value, bool savingtofile) {                                              //save data to memory / file
+    public static void saveString(string key, string value, bool savingtofile = false) {                                              //save data to memory / file
         EncryptedPlayerPrefs.SetString(key, value);
     }
 
-    public static void saveInt(string key, int value, bool savingtofile) {
+    public static void saveInt(string key, int value, bool savingtofile = false) {
         string datasave = value+string.Empty;
         EncryptedPlayerPrefs.SetString(key, datasave);
     }
@@ -150,7 +150,7 @@ public class SaveLoadData : MonoBehaviour {
         saveInt(key, dato, false);
     }
 
-    public static int loadInt(string key, int defaultvalue) {
+    public static int loadInt(string key, int defaultvalue = 0) {
         if (PlayerPrefs.HasKey(key)) {
             int value = defaultvalue;
             if (!int.TryParse(EncryptedPlayerPrefs.GetString(key), out value))
@@ -246,7 +246,7 @@ public class SaveLoadData : MonoBehaviour {
     public static void save_to_file() {
     }
 
-    public static void deleteKey(string key, bool savetofile) {
+    public static void deleteKey(string key, bool savetofile = false) {
         if (PlayerPrefs.HasKey(key)) {
             EncryptedPlayerPrefs.DeleteKey(key);
         }

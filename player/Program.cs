@@ -1,0 +1,39 @@
+// Stands in for the Unity player: loads the first scene (or the one named), then runs the typed
+// commands of standard input, one a line, printing the log as it goes.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        Engine.Boot(args.Length > 0 ? args[0] : "intro0");
+        string line;
+        while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            switch (words[0])
+            {
+                case "quit": return 0;
+                case "frames": Engine.Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1); break;
+                case "send" when words.Length >= 3:
+                    GameObject target = GameObject.Find(words[1]);
+                    if (target == null) Console.WriteLine("no active object " + words[1]);
+                    else if (words.Length > 3) target.SendMessage(words[2], words[3]);
+                    else target.SendMessage(words[2]);
+                    Engine.Frames(1);
+                    break;
+                case "key" when words.Length >= 2:
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    Engine.Frames(1);
+                    break;
+                case "show": Console.Write(Engine.Describe()); break;
+                case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
+                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | show | prefs | quit"); break;
+            }
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for 2D Toolkit's tk2dUITextInput: keeps state, draws nothing.
+using UnityEngine;
+
+public class tk2dUITextInput : MonoBehaviour
+{
+	public tk2dTextMesh inputLabel;
+	public tk2dTextMesh emptyDisplayLabel;
+	[SerializeField] string _emptyDisplayText = "";
+	[SerializeField] string text = "";
+	bool focused;
+
+	public string emptyDisplayText { get => _emptyDisplayText; set => _emptyDisplayText = value; }
+
+	/// <summary>What the player typed; setting it also shows it on inputLabel, as typing does.</summary>
+	public string Text
+	{
+		get => text;
+		set
+		{
+			text = value ?? "";
+			if (inputLabel != null) { inputLabel.text = text; inputLabel.Commit(); }
+		}
+	}
+
+	public bool IsFocus => focused;
+
+	public void SetFocus() => focused = true;
+}
