@@ -42,7 +42,7 @@ public static class DeadHunter
 	public static bool MODE_LEVEL_LOCAL_EDITOR = false;
 	public static bool MODE_LEVEL_TEST = false;
 	public static bool MODE_TEST_LOCALMISSION = false;
-	public static bool MODE_LEVEL_LOADFROMRESOURCES = true;	// missions read from Resources, not copied to documents
+	public static bool MODE_LEVEL_LOADFROMRESOURCES = false;	// false: missions are copied to documents at the first run and read from there
 	public static bool MODE_MULTIPLAYER = false;
 	public static bool MODE_MULTIPLAYER_ISZOMBIE = false;
 	public static int region_multiplayer = 1;

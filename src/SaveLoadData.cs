@@ -90,7 +90,7 @@ public class SaveLoadData : MonoBehaviour {
         EncryptedPlayerPrefs.SetString(key, value);
     }
 
-    public static void saveInt(string key, int value, bool savingtofile = false) {
+    public static void saveInt(string key, int value, bool alwaysapply = false) {
         string datasave = value+string.Empty;
         EncryptedPlayerPrefs.SetString(key, datasave);
     }

@@ -8,6 +8,7 @@ namespace UnityEngine
         /// <summary>Nothing is in a bundle here: an asset that isn't there gives null, as in Unity.</summary>
         public Object LoadAsset(string name) => null;
         public Object LoadAsset(string name, Type type) => null;
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public enum TouchScreenKeyboardType { Default = 0 }

@@ -63,6 +63,8 @@ namespace UnityEngine
         public string error => isDone ? request.Result.error : null;
         public byte[] bytes => isDone ? request.Result.body : new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
+        /// <summary>There is no asset bundle format here: a download never gives a bundle.</summary>
+        public AssetBundle assetBundle => null;
         public void Dispose() { }
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
     }
