@@ -13,7 +13,7 @@ public static class DeadHunter
 	public static string fyber_appId = "FYBER_APPID_PLACEHOLDER";
 	public static string fyber_secret = "FYBER_SECRET_PLACEHOLDER";
 	// Base of the level editor server; callers append "uploader_simple.php" or "levels/<name>.txt".
-	public static string ZHunterEditorURL = "http://editor.example/zhunter/";
+	public static string ZHunterEditorURL = "http://editor.example/";
 
 	//FLAGS DE LA BUILD
 	public static bool ALLOW_LOGGER = false;			// ScreenCapture logger; IntroControl forces it off anyway

@@ -5,9 +5,9 @@ public static class IAPsLoader
 {
 	private const int BUILT_IN_VERSION = 1;
 
-	private const string VERSION_SERVER_URL = "http://assets.example/zhunter/AssetBundles/iaps/android/version.txt";
+	private const string VERSION_SERVER_URL = "http://assets.example/AssetBundles/iaps/android/version.txt";
 
-	public const string BUNDLE_NAME = "http://assets.example/zhunter/AssetBundles/iaps/android/IAPsBundle.unity3d";
+	public const string BUNDLE_NAME = "http://assets.example/AssetBundles/iaps/android/IAPsBundle.unity3d";
 
 	public static int GetLocalVersion()
 	{

@@ -9,9 +9,9 @@ public class ServerOffersLoader : MonoBehaviour
 {
 	private const int BUILT_IN_VERSION = 1;
 
-	private const string VERSION_SERVER_URL = "http://assets.example/zhunter/AssetBundles/offers/android/version.txt";
+	private const string VERSION_SERVER_URL = "http://assets.example/AssetBundles/offers/android/version.txt";
 
-	public const string BUNDLE_NAME = "http://assets.example/zhunter/AssetBundles/offers/android/OffersBundle.unity3d";
+	public const string BUNDLE_NAME = "http://assets.example/AssetBundles/offers/android/OffersBundle.unity3d";
 
 	private int GetCurrentLocalVersion()
 	{

@@ -22,7 +22,5 @@ public class tk2dUITextInput : MonoBehaviour
 		}
 	}
 
-	public bool IsFocus => focused;
-
 	public void SetFocus() => focused = true;
 }

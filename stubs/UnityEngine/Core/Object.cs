@@ -30,7 +30,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : (other == null && destroyed);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => (name ?? "") + " (" + GetType().FullName + ")";
-        public int GetInstanceID() => base.GetHashCode();
         internal Object Copy() => (Object)MemberwiseClone();
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);

@@ -45,7 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public static string loadedLevelName => SceneManager.GetActiveScene().name;
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManager.LoadSceneAsync(name);
         public static void LoadLevelAdditive(string name) => SceneManager.LoadScene(name, LoadSceneMode.Additive);

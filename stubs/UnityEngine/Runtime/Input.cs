@@ -8,7 +8,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -32,8 +31,6 @@ namespace UnityEngine
 
         /// <summary>Holds a key for the next frame, as the player's `key` command does.</summary>
         public static void PressKey(KeyCode key) => held.Add(key);
-        /// <summary>Sets the touches of the next frame.</summary>
-        public static void SetTouches(params Touch[] touches) => _touches = touches;
 
         internal static void EndFrame()
         {
