@@ -55,25 +55,17 @@ public static class DeadHunter
 	public const int STATUS_GAME_PLAYING = 2;
 	public const int STATUS_GAME_FINAL = 3;
 	public const int STATUS_GAME_ALLOW_TOUCH_BOXHELP = 4;
-	public const int STATUS_GAME_PAUSED = 99;
 	public static int status_game = STATUS_GAME_MENU;
 
 	public static class GameStatus
 	{
-		public const int Menu = STATUS_GAME_MENU;
-		public const int Waiting = STATUS_GAME_WAITING;
 		public const int Game = STATUS_GAME_PLAYING;
-		public const int Final = STATUS_GAME_FINAL;
-		public const int Paused = STATUS_GAME_PAUSED;
 	}
 
 	public static class game_STATUS
 	{
-		public const int MENU = STATUS_GAME_MENU;
 		public const int WAITING = STATUS_GAME_WAITING;	//escena creada, esperando la intro
 		public const int GAMEACTIVE = STATUS_GAME_PLAYING;	//zombies activados
-		public const int FINAL = STATUS_GAME_FINAL;
-		public const int PAUSED = STATUS_GAME_PAUSED;
 	}
 
 	public static bool is_ui_window_opened = false;

@@ -14,9 +14,9 @@ using System.Collections.Generic;
 /// </summary>
 public static class LoadLanguage
 {
-	public const string PREFS_KEY = "language";
-	public const string DEFAULT_LANGUAGE = "en";
-	public static readonly string[] languages = { "en", "es", "fr", "it", "de", "ru" };
+	const string PREFS_KEY = "language";
+	const string DEFAULT_LANGUAGE = "en";
+	static readonly string[] languages = { "en", "es", "fr", "it", "de", "ru" };
 
 	/// <summary>Raised after the texts of another language have been loaded.</summary>
 	public static event System.Action OnLanguageChange;
@@ -33,7 +33,7 @@ public static class LoadLanguage
 		}
 	}
 
-	public static bool is_available(string code) {
+	static bool is_available(string code) {
 		return code != null && System.Array.IndexOf(languages, code) >= 0;
 	}
 
@@ -105,7 +105,7 @@ public static class LoadLanguage
 	}
 
 	/// <summary>Parses KEY=text lines; a later line with the same key wins.</summary>
-	public static Dictionary<string, string> parse(string data) {
+	static Dictionary<string, string> parse(string data) {
 		var result = new Dictionary<string, string>();
 		if (string.IsNullOrEmpty(data)) return result;
 		foreach (string rawline in data.TrimStart('\uFEFF').Split('\n')) {
