@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class AssetBundleManager
 {
-	public const string BUNDLE_NAME = "http://assets.example/AssetBundles/missions/android/MissionsBundle.unity3d";
+	private const string BUNDLE_NAME = "http://assets.example/AssetBundles/missions/android/MissionsBundle.unity3d";
 
 	public static AssetBundle getAssetBundle()
 	{

@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class ServerData
 {
-	public const string SERVER_URL = "http://assets.example/serverdata.txt";
+	private const string SERVER_URL = "http://assets.example/serverdata.txt";
 	private const string LOCAL_FILENAME = "serverdata.txt";
 
 	private static string localpath = string.Empty;
