@@ -1,0 +1,84 @@
+using IxdaRen.DynamicWaterSystem;
+using UnityEngine;
+using Xunit;
+
+public class PluginTests : PlayerTest
+{
+    // DW_DemoGUI is abstract and the first commit holds none of its demos: a demo of the test's own.
+    class BoatDemoGUI : DW_DemoGUI { }
+
+    class WaterSettings : IDynamicWaterSettings
+    {
+        public bool CalculateNormals => true;
+        public bool UseFastNormals => true;
+        public bool SetTangents => false;
+        public bool MeshBakeObstructionData => false;
+    }
+
+    [Fact]
+    public void EscapeInAWaterDemoFadesOutToTheWaterMenu()
+    {
+        Play("DW_Menu", 1);
+        var demo = new GameObject("demo", typeof(BoatDemoGUI));
+        Engine.Frames(1);
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frames(10);
+        Assert.True(demo != null);
+        Engine.Frames(10);
+        Assert.True(demo == null);
+        Assert.Equal("DW_Menu", Scene);
+        Assert.NotNull(Object.FindObjectOfType<DW_BoatController>());
+    }
+
+    [Fact]
+    public void AWaterMeshDisturbedAtOnePointSpreadsItsWave()
+    {
+        var water = new DynamicWaterMesh(10, new Vector2(10f, 10f), new WaterSettings());
+        var grid = new Vector2Int(11, 11);
+        float[] field = new float[121], next = new float[121], speed = new float[121];
+        field[5 * 11 + 5] = 1f;
+        Vector3[] Step()
+        {
+            LinearWaveEqueationSolver.Solve(field, next, speed, null, grid, 1f, 1f, out _);
+            (field, next) = (next, field);
+            water.IsDirty = true;
+            water.UpdateMesh(field, null);
+            return water.Mesh.vertices;
+        }
+        Vector3[] v = Step();
+        Assert.Equal(0.25f, v[5 * 11 + 6].y);
+        Assert.Equal(0f, v[5 * 11 + 7].y);
+        Step();
+        v = Step();
+        Assert.NotEqual(0f, v[5 * 11 + 8].y);
+        Assert.Equal(0f, v[5 * 11 + 9].y);
+        Vector3 normal = water.Mesh.normals[5 * 11 + 7];
+        Vector3 slope = new Vector3(v[5 * 11 + 6].y - v[5 * 11 + 8].y, 2f, 0f).normalized;
+        Assert.Equal(slope.x, normal.x, 2);
+        Assert.Equal(slope.y, normal.y, 2);
+    }
+
+    [Fact]
+    public void ARainMissionPutsTheLightAtItsRainPlaceWithARainShadow()
+    {
+        Play("DW_Menu", 1);
+        SaveMissions.checkpath();
+        SaveMissions.copyResourcesToDocuments();
+        LoadMission.carga_mision("", 1, 3, 1);
+        var weather = new GameObject("light", typeof(LightVolumeWeather), typeof(ShadowVolumeSource)).GetComponent<LightVolumeWeather>();
+        weather.trlight = weather.transform;
+        weather.shadow_volume = weather.GetComponent<ShadowVolumeSource>();
+        weather.weathers_pos = new Transform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            weather.weathers_pos[i] = new GameObject("weather" + i).transform;
+            weather.weathers_pos[i].position = new Vector3(i, 10f, 0f);
+            weather.weathers_pos[i].rotation = Quaternion.Euler(30f * i, 0f, 0f);
+        }
+        Engine.Frames(1);
+        Assert.Equal("rain", LoadMission.weather);
+        Assert.Equal(new Vector3(2f, 10f, 0f), weather.trlight.position);
+        Assert.Equal(Quaternion.Euler(60f, 0f, 0f), weather.trlight.rotation);
+        Assert.Equal(new Color(0f, 0f, 0f, 0.2f), weather.shadow_volume.ShadowColor);
+    }
+}
