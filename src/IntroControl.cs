@@ -52,7 +52,7 @@ public class IntroControl : MonoBehaviour
 		}
 		
 		yapuedespasardenivel = true;
-		Starting();
+		StartCoroutine(serverdata());
 	}
 	
 	private void alertButtonClicked(string text)

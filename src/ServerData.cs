@@ -57,6 +57,7 @@ public static class ServerData
 			try
 			{
 				field.SetValue(null, System.Convert.ChangeType(line.Substring(eq + 1).Trim(), field.FieldType, CultureInfo.InvariantCulture));
+				Debug.Log("[ServerData] " + field.Name + " = " + field.GetValue(null));
 			}
 			catch (System.Exception)
 			{

@@ -2,8 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Brings the one-time offers' bundle from the server when it has a newer version than the
-/// device. Without it, OffersManager reads the built-in OneTimeOffers text asset.
+/// Brings the offers' bundle (the one-time offers, OneTimeOffers, and the packs, IAP_GENERA) from
+/// the server at each boot when the server holds a version past the built-in one, as
+/// ServerWeaponsLoader does. Without it, OffersManager and IAPManager read Resources.
 /// </summary>
 public class ServerOffersLoader : MonoBehaviour
 {
@@ -13,7 +14,7 @@ public class ServerOffersLoader : MonoBehaviour
 
 	public const string BUNDLE_NAME = "http://assets.example/AssetBundles/offers/android/OffersBundle.unity3d";
 
-	private int GetCurrentLocalVersion()
+	public static int GetCurrentLocalVersion()
 	{
 		return SaveLoadData.loadInt(VERSION_SERVER_URL, BUILT_IN_VERSION);
 	}
@@ -33,7 +34,7 @@ public class ServerOffersLoader : MonoBehaviour
 			yield break;
 		}
 		int serverVersion;
-		if (int.TryParse(request.text, out serverVersion) && serverVersion > GetCurrentLocalVersion())
+		if (int.TryParse(request.text, out serverVersion) && serverVersion > BUILT_IN_VERSION)
 		{
 			Debug.Log("[ServerOffersLoader] Server version: " + serverVersion);
 			CoroutineWrapper cw = new CoroutineWrapper(this, AssetBundleLoaderManager.downloadAssetBundle(BUNDLE_NAME, serverVersion));

@@ -116,6 +116,7 @@ public static class WeaponsManager
 			data = bundle.LoadAsset(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
 		}
 		bool frombundle = data != null && data.text.Length > 0;
+		if (frombundle) Debug.Log("LOAD WEAPONS, CACHE ASSET BUNDLE:" + RESOURCE_NAME);
 		if (!frombundle) {
 			data = Resources.Load(RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
 		}

@@ -1,5 +1,7 @@
 // Part of the Unity engine stand-in: WWW and WWWForm over real HTTP. A host that can't be
-// reached gives `error`, as on a phone without network.
+// reached gives `error`, as on a phone without network. An address without a scheme is read as
+// http, as Unity does. UNITY_HOST_MAP ("host=127.0.0.1:8081,other=127.0.0.1:8082") points the
+// hosts it names at addresses on this machine, as a device's name lookup would.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -30,10 +32,25 @@ namespace UnityEngine
             request = Send(url, form);
         }
 
+        static string Resolve(string url)
+        {
+            UriBuilder uri = new UriBuilder(url.Contains("://") ? url : "http://" + url);
+            foreach (string pair in (Environment.GetEnvironmentVariable("UNITY_HOST_MAP") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] hostTo = pair.Split('=', 2);
+                if (hostTo.Length < 2 || !hostTo[0].Trim().Equals(uri.Host, StringComparison.OrdinalIgnoreCase)) continue;
+                Uri to = new Uri("http://" + hostTo[1].Trim());
+                uri.Host = to.Host;
+                uri.Port = to.Port;
+            }
+            return uri.Uri.AbsoluteUri;
+        }
+
         static async Task<(byte[], string)> Send(string url, WWWForm form)
         {
             try
             {
+                url = Resolve(url);
                 HttpResponseMessage response;
                 if (form == null) response = await client.GetAsync(url);
                 else if (form.files.Count == 0)
@@ -63,8 +80,9 @@ namespace UnityEngine
         public string error => isDone ? request.Result.error : null;
         public byte[] bytes => isDone ? request.Result.body : new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
-        /// <summary>There is no asset bundle format here: a download never gives a bundle.</summary>
-        public AssetBundle assetBundle => null;
+        AssetBundle bundle;
+        /// <summary>The downloaded bundle, in the stand-in's own form (see AssetBundle); null if it isn't one.</summary>
+        public AssetBundle assetBundle => bundle ??= isDone && error == null ? AssetBundle.Read(bytes) : null;
         public void Dispose() { }
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
     }
