@@ -29,9 +29,22 @@ static class Program
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                     Engine.Frames(1);
                     break;
+                case "swipe" when words.Length >= 2 && Enum.TryParse(words[1], true, out FingerGestures.SwipeDirection direction):
+                    FingerGestures.Swipe(direction);
+                    Engine.Frames(1);
+                    break;
+                case "drag" when line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries) is { Length: 5 } d:
+                    float[] n = Array.ConvertAll(d[1..], w => float.Parse(w, CultureInfo.InvariantCulture));
+                    FingerGestures.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
+                    Engine.Frames(1);
+                    break;
+                case "alert":
+                    EtceteraAndroidManager.Answer(words.Length > 1 ? line.Trim().Substring(6).Trim() : null);
+                    Engine.Frames(1);
+                    break;
                 case "show": Console.Write(Engine.Describe()); break;
                 case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
-                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | show | prefs | quit"); break;
+                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | alert [BUTTON] | show | prefs | quit"); break;
             }
         }
         return 0;

@@ -1,5 +1,6 @@
 // Stand-in for Prime31's EtceteraAndroid plug-in: there is no Android device here, so alerts,
-// notifications, e-mail and the store page are only logged.
+// notifications, e-mail and the store page are only logged. An alert stays open until the player
+// answers it (see EtceteraAndroidManager).
 using UnityEngine;
 
 public static class EtceteraAndroid
@@ -18,11 +19,13 @@ public static class EtceteraAndroid
 	public static void showAlert(string title, string message, string positiveButton)
 	{
 		Debug.Log("[EtceteraAndroid] alert: " + title + " / " + message + " [" + positiveButton + "]");
+		EtceteraAndroidManager.Open(positiveButton);
 	}
 
 	public static void showAlert(string title, string message, string positiveButton, string negativeButton)
 	{
 		Debug.Log("[EtceteraAndroid] alert: " + title + " / " + message + " [" + positiveButton + "] [" + negativeButton + "]");
+		EtceteraAndroidManager.Open(positiveButton, negativeButton);
 	}
 
 	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML)
