@@ -72,6 +72,14 @@ public class DHStorekit : MonoBehaviour {
         print("-----close-----");
     }
 
+	// The store types of pre_load_store: money packs, gold packs, special packs, special packs scrolled down.
+	public enum SHOP_STORE_ID { Money = 1, Gold, Packs, ExtremePack }
+
+	// The one-argument form that callers and SendMessage use.
+	public void pre_load_store(int tipo){
+		pre_load_store(tipo, null);
+	}
+
 	public void pre_load_store(int tipo, GameObject obj){
 		DeadHunter.is_ui_window_opened=true;
 		preload=true;

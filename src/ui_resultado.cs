@@ -792,7 +792,7 @@ public class ui_resultado : MonoBehaviour {
         if ((LoadMission.mission_type == 1 || LoadMission.mission_type == 3)) {
             if (DeadHunter.iscompleted)
             {
-                if (AdsManager.ggType == AdsType.Video || AdsManager.ggType == AdsType.Adcolony || AdsManager.ggType == AdsType.Applovin)
+                if ((AdsType)AdsManager.ggType == AdsType.Video || (AdsType)AdsManager.ggType == AdsType.Adcolony || (AdsType)AdsManager.ggType == AdsType.Applovin)
                 {
                     extra_premio_obj.SetActive(true);
                 }

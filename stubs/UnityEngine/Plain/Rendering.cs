@@ -134,7 +134,16 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
+    public class Texture2D : Texture
+    {
+        public Texture2D() { }
+        public Texture2D(int width, int height) { }
+    }
+    /// <summary>Nothing is drawn, so an image file's bytes are not decoded: LoadImage says whether there were any.</summary>
+    public static class ImageConversion
+    {
+        public static bool LoadImage(this Texture2D tex, byte[] data) => data != null && data.Length > 0;
+    }
     public class RenderTexture : Texture { }
 
     public static class Graphics
