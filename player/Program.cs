@@ -38,13 +38,17 @@ static class Program
                     FingerGestures.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
                     Engine.Frames(1);
                     break;
+                case "touch" when words.Length == 3:
+                    FingerGestures.Touch(new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)));
+                    Engine.Frames(1);
+                    break;
                 case "alert":
                     EtceteraAndroidManager.Answer(words.Length > 1 ? line.Trim().Substring(6).Trim() : null);
                     Engine.Frames(1);
                     break;
                 case "show": Console.Write(Engine.Describe()); break;
                 case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
-                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | alert [BUTTON] | show | prefs | quit"); break;
+                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | alert [BUTTON] | show | prefs | quit"); break;
             }
         }
         return 0;

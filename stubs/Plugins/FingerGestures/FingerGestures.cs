@@ -6,7 +6,7 @@
 using System;
 using UnityEngine;
 
-public static class FingerGestures
+public static partial class FingerGestures
 {
 	public enum SwipeDirection { Right, Left, Up, Down }
 
