@@ -30,6 +30,8 @@ public abstract class PlayerTest : IDisposable
 
     public void Dispose()
     {
+        // Scripts of this test must not hear the next test's static events (e.g. a language change).
+        foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()) if (mb) UnityEngine.Object.DestroyImmediate(mb.gameObject);
         Console.SetOut(stdout);
         Directory.Delete(persistent, true);
     }
