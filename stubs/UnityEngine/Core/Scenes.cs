@@ -229,6 +229,8 @@ namespace UnityEngine
                 for (int i = 0; i < items.Length; i++) list.SetValue(Parse(items[i], element, field, owner, built), i);
                 return list;
             }
+            if (IsList(type) && value.StartsWith("["))
+                return Activator.CreateInstance(type, Parse(value, type.GetGenericArguments()[0].MakeArrayType(), field, owner, built));
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
@@ -244,7 +246,11 @@ namespace UnityEngine
             foreach (FieldInfo f in Serialized(c.GetType()))
                 if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is not Object { destroyed: false })
                     f.SetValue(c, Resolve(f.Name, f.FieldType, c, built, depth));
+                else if ((f.FieldType.IsArray || IsList(f.FieldType)) && f.GetValue(c) == null)   // serialized as empty, as Unity does
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
         }
+
+        static bool IsList(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 
         static Object Resolve(string name, Type type, Component owner, List<GameObject> built, int depth)
         {
