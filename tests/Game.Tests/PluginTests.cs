@@ -81,4 +81,17 @@ public class PluginTests : PlayerTest
         Assert.Equal(Quaternion.Euler(60f, 0f, 0f), weather.trlight.rotation);
         Assert.Equal(new Color(0f, 0f, 0f, 0.2f), weather.shadow_volume.ShadowColor);
     }
+
+    [Fact]
+    public void TheAlphabetToolWritesEveryCharacterOfTheLanguageAndNoteTexts()
+    {
+        Play("DW_Menu", 1);
+        new GameObject("alfabeto", typeof(CreateAlfabeto2TXT));
+        Engine.Frames(1);
+        string alphabet = System.IO.File.ReadAllText(System.IO.Path.Combine(persistent, "alfabeto.txt"));
+        foreach (string code in new[] { "es", "en", "fr", "it", "de" })
+            foreach (char c in Resources.Load<TextAsset>("language_" + code).text + Resources.Load<TextAsset>("notes/note12_" + code).text)
+                Assert.Contains(c, alphabet);
+        Assert.Equal(alphabet.Length, new System.Collections.Generic.HashSet<char>(alphabet).Count);
+    }
 }
