@@ -107,7 +107,8 @@ namespace UnityEngine
             return types[name] = t;
         }
 
-        static bool IsGameScript(Type t) => t.Assembly.GetName().Name == "Assembly-CSharp";
+        // The game's own scripts; 2D Toolkit's parts (text meshes, sprites, buttons) are many to a scene.
+        static bool IsGameScript(Type t) => t.Assembly.GetName().Name == "Assembly-CSharp" && !t.Name.StartsWith("tk2d");
 
         /// <summary>Builds the active scene from its file; its scripts wake when it is done.</summary>
         internal static List<GameObject> Build(string scene, bool wake)
