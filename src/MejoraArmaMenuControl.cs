@@ -119,7 +119,7 @@ public class MejoraArmaMenuControl : MonoBehaviour {
 		if(DeadHunter.ALLOW_LOGGER)ScreenCapture.logger_add_line("MENU MEJORAR ARMA");
 	}
 
-	private void HandleOnSwipe(SwipeGesture gesture){
+	private void OnSwipe(SwipeGesture gesture){
 		// Swipes are ignored while a popup is open. A swipe only moves toward the weapon that is
 		// not being shown.
 		if(DeadHunter.is_ui_window_opened) return;

@@ -74,7 +74,11 @@ public class ContentServerTests : PlayerTest, IDisposable
         Assert.Contains("[ServerWeaponsLoader] New version from server", log.ToString());
         Boot();
         Assert.Equal("main", Scene);
-        Assert.Equal(1500, WeaponsManager.price[2]);
+        DeadHunter.shop_show_id_weapon = 2;   // the shop opened on the M16
+        UnityEngine.SceneManagement.SceneManager.LoadScene("tienda");
+        Engine.Frames(3);
+        // the bundle's 30% offer on it shows beside the changed price
+        Assert.Equal("1500", UnityEngine.Object.FindObjectOfType<WeaponShopControl>().weapon_money_before_sale.text);
     }
 
     [Fact]

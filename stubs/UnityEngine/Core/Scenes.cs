@@ -231,6 +231,7 @@ namespace UnityEngine
             }
             if (IsList(type) && value.StartsWith("["))
                 return Activator.CreateInstance(type, Parse(value, type.GetGenericArguments()[0].MakeArrayType(), field, owner, built));
+            if (typeof(Object).IsAssignableFrom(type) && value.StartsWith("Resources/")) return Resources.Load(value.Substring(10), type);   // an asset, e.g. a prefab
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
