@@ -117,13 +117,28 @@ public class ShopTests : PlayerTest
         signup.GetComponent<tk2dUITextInput>().Text = "player@example.com";
         Engine.Frames(1);
         signup.SendMessage("aceptar");
-        for (int i = 0; i < 300 && !log.ToString().Contains("Loaded scene tienda\n", StringComparison.Ordinal) ; i++) Engine.Frames(1);
-        Engine.Frames(2);
-        Assert.Contains("Error attempting to load email server txt", log.ToString());
+        const string failed = "Error attempting to load email server txt";
+        for (int i = 0; i < 300 && !log.ToString().Contains(failed); i++) Engine.Frames(1);
+        Engine.Frames(3);
+        Assert.Contains(failed, log.ToString());
         Assert.Equal(1, Saved("weapon_2_unlocked"));
         Assert.Equal(2, Saved("id_arma_secundaria"));
         Assert.Equal("M16", Shop.weapon_name.text);
         Assert.True(Shop.estuseleccion.activeSelf);
+    }
+
+    [Fact]
+    public void TheUpgradeScreenShowsTheTutorialStepOnceAndSwipesBetweenTheTwoWeapons()
+    {
+        Open("improveweapon");
+        Assert.NotNull(GameObject.Find("MODE_TUTORIAL/improve"));
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Left);
+        Assert.Equal("Pistol", Upgrades.ui_weapon_name.text);
+        FingerGestures.Swipe(FingerGestures.SwipeDirection.Right);
+        Assert.Equal("Hunting Rifle", Upgrades.ui_weapon_name.text);
+        SceneManager.LoadScene("improveweapon");
+        Engine.Frames(3);
+        Assert.Null(GameObject.Find("MODE_TUTORIAL"));
     }
 
     [Fact]
