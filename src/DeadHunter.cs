@@ -132,7 +132,7 @@ public static class DeadHunter
 	public static int numero_regiones = 5;
 	public static int ultimo_id_superzombie = 38;
 	public static int zombie_permitted_inRoom = 0;
-	public static int nivel_id_completado = 0;
+	public static int nivel_id_completado = 99;		// saved as the last mission of a type whose missions are all won
 	public static int not_recomended_requeriments_weapon = 0;
 	public static float factor_damage_objetive = 1f;
 	public static float multiplicador_potencia_misionessecundarias = 1.5f;

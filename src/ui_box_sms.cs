@@ -12,7 +12,6 @@ public class ui_box_sms : MonoBehaviour {
 	void Start () {
 	
 	
-		// The flag is set on open, but closing destroys the object without clearing it.
 		DeadHunter.is_ui_window_opened = true;
 
 		missioncontrol = FindObjectOfType(typeof(MissionControl)) as MissionControl;
@@ -30,6 +29,7 @@ public class ui_box_sms : MonoBehaviour {
 	
 	void press_close(){
 	
+		DeadHunter.is_ui_window_opened = false;
 		Destroy(gameObject);
 	
 	}

@@ -16,7 +16,7 @@ public class BootTests : PlayerTest
         Assert.Equal(INITIAL_CONTENT.TUTORIAL_STATUS, SaveLoadData.loadInt("tutorial_status"));
         Assert.True(EncryptedPlayerPrefs.GetInt("install_date") > 0);
         Assert.True(File.Exists(Path.Combine(persistent, "scenes/1/1/mission_1_1_1.txt")));
-        Assert.Equal(new[] { 1 }, LoadMission.ids_type_mission_1);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, LoadMission.ids_type_mission_1);
         Assert.Equal(2, LoadMission.mission_zombies_objetive);
         Assert.Equal("room", LoadMission.scenename);
 

@@ -231,6 +231,11 @@ namespace UnityEngine
             }
             if (IsList(type) && value.StartsWith("["))
                 return Activator.CreateInstance(type, Parse(value, type.GetGenericArguments()[0].MakeArrayType(), field, owner, built));
+            if (typeof(Object).IsAssignableFrom(type) && value.Contains('/') && File.Exists(Path.Combine(Application.dataPath, "Resources", value + ".prefab")))
+            {   // `Prefabs/Name`: a reference to the prefab of that path, as an inspector's reference to a prefab asset
+                var prefab = (GameObject)Resources.Load(value, typeof(GameObject));
+                return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+            }
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
@@ -254,7 +259,8 @@ namespace UnityEngine
 
         static Object Resolve(string name, Type type, Component owner, List<GameObject> built, int depth)
         {
-            GameObject named = Named(name, built);
+            // the owner's own child of that name first, as each copy of a repeated button has its own
+            GameObject named = owner.go.Descendants(true).FirstOrDefault(g => g.name == name && built.Contains(g)) ?? Named(name, built);
             if (named != null)
             {
                 if (type == typeof(GameObject)) return named;
