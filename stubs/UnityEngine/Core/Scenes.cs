@@ -150,7 +150,7 @@ namespace UnityEngine
                 foreach (GameObject go in built.ToArray())
                     foreach (Component c in go.components.ToArray()) Fill(c, built, 0);
             }
-            finally { Engine.building--; }
+            finally { if (--Engine.building == 0) empty.Clear(); }
             return built;
         }
 
@@ -192,6 +192,7 @@ namespace UnityEngine
             Type type = f?.FieldType ?? p?.PropertyType;
             if (type == null) { Debug.LogError(source + ": " + comp + " has no " + field); return; }
             object v = Parse(value, type, field, c, built);
+            if (v == null) empty.Add((c, field));
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
 
@@ -231,9 +232,14 @@ namespace UnityEngine
             }
             if (IsList(type) && value.StartsWith("["))
                 return Activator.CreateInstance(type, Parse(value, type.GetGenericArguments()[0].MakeArrayType(), field, owner, built));
+            // `null` leaves a reference empty, as an unset inspector slot; `Prefabs/X` names a prefab of src/Resources.
+            if (value == "null" && typeof(Object).IsAssignableFrom(type)) return null;
+            if (type == typeof(GameObject) && File.Exists(Path.Combine(Application.dataPath, "Resources", value + ".prefab"))) return Resources.Load(value);
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
+
+        static readonly HashSet<(Component, string)> empty = new HashSet<(Component, string)>();   // fields the file leaves empty
 
         static IEnumerable<FieldInfo> Serialized(Type type) =>
             Engine.Fields(type).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized);
@@ -244,7 +250,7 @@ namespace UnityEngine
         {
             if (c is Transform || depth > 2) return;
             foreach (FieldInfo f in Serialized(c.GetType()))
-                if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is not Object { destroyed: false })
+                if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is not Object { destroyed: false } && !empty.Contains((c, f.Name)))
                     f.SetValue(c, Resolve(f.Name, f.FieldType, c, built, depth));
                 else if ((f.FieldType.IsArray || IsList(f.FieldType)) && f.GetValue(c) == null)   // serialized as empty, as Unity does
                     f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
