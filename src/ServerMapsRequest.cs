@@ -306,10 +306,8 @@ public class ServerMapsRequest : MonoBehaviour
 								foreach(int superzombie in mymapa.superzombies_included){
 										if(!ServerMaps.superzombies_permitted.Contains(superzombie)){
 												int pos=ServerMaps.list_zombies_id.IndexOf(superzombie);
-												// Index 0 and the not-found result -1 both fail this
-												// test's intent differently: 0 is skipped, while -1
-												// passes and indexes list_zombies_names with -1.
-												if(pos!=0){
+												// A zombie missing from the list (-1) has no name to show.
+												if(pos!=-1){
 														string superzombiename=ServerMaps.list_zombies_names[pos];
 														alllockedzs=alllockedzs+superzombiename+" ";
 														Debug.Log("zombies bloqueados:"+superzombiename);//nombre

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One row of the editor menu's list of local levels (ServerMapsRequest): the level's name and
-/// region icon, lit while it is the selected one. Touching it (select_map) selects its level.
+/// region icon, lit while it is the selected one. Touching it (select_map) selects its level; its
+/// delete button (delete_map) deletes it. The row is named after its level's file.
 /// </summary>
 public class localmission_info : MonoBehaviour {
 
@@ -14,6 +15,7 @@ public class localmission_info : MonoBehaviour {
 	public GameObject selected_obj;
 
 	public void update_info(){
+		name = mymapainfo.path;
 		name_text.text = mymapainfo.description;
 		name_text.Commit();
 		region_icon.spriteId = region_icon.GetSpriteIdByName("btn_editmissions_" + mymapainfo.region);
@@ -26,5 +28,9 @@ public class localmission_info : MonoBehaviour {
 		request.select_local_map(mymapainfo);
 		isselected = true;
 		update_info();
+	}
+
+	void delete_map(){
+		FindObjectOfType<ServerMapsRequest>().delete_local_mission(mymapainfo);
 	}
 }

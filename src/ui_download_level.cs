@@ -170,11 +170,10 @@ public class ui_download_level : MonoBehaviour {
 			
 				if(!ServerMaps.superzombies_permitted.Contains(elemen)){
 				
-					// Index 0 is skipped, and so is a missing id, since IndexOf gives -1 and the
-					// check only excludes 0.
+					// A zombie missing from the list (-1) has no name to show.
 					int indexcheck = ServerMaps.list_zombies_id.IndexOf(elemen);
 					
-					if(indexcheck != 0){
+					if(indexcheck != -1){
 					
 						string nombre = ServerMaps.list_zombies_names[indexcheck];
 					

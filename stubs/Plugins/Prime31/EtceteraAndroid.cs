@@ -30,7 +30,7 @@ public static class EtceteraAndroid
 
 	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML)
 	{
-		Debug.Log("[EtceteraAndroid] e-mail to " + toAddress + ": " + subject);
+		Debug.Log("[EtceteraAndroid] e-mail to " + toAddress + ": " + subject + "\n" + text);
 	}
 
 	public static void openReviewPageInPlayStore(bool openInBrowser)

@@ -8,6 +8,8 @@ public class tk2dUITextInput : MonoBehaviour
 	[SerializeField] string _emptyDisplayText = "";
 	[SerializeField] string text = "";
 	bool focused;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnTextChangeMethodName = "";
 
 	public string emptyDisplayText { get => _emptyDisplayText; set => _emptyDisplayText = value; }
 
@@ -23,4 +25,12 @@ public class tk2dUITextInput : MonoBehaviour
 	}
 
 	public void SetFocus() => focused = true;
+
+	/// <summary>The player types on the keyboard (`send OBJECT Type TEXT`): TEXT replaces the text,
+	/// and the change is sent to sendMessageTarget by SendMessageOnTextChangeMethodName.</summary>
+	void Type(string typed)
+	{
+		Text = typed;
+		if (sendMessageTarget != null && SendMessageOnTextChangeMethodName.Length > 0) sendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName);
+	}
 }
