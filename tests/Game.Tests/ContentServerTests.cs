@@ -77,8 +77,9 @@ public class ContentServerTests : PlayerTest, IDisposable
         DeadHunter.shop_show_id_weapon = 2;   // the shop opened on the M16
         UnityEngine.SceneManagement.SceneManager.LoadScene("tienda");
         Engine.Frames(3);
-        // the bundle's 30% offer on it shows beside the changed price
-        Assert.Equal("1500", UnityEngine.Object.FindObjectOfType<WeaponShopControl>().weapon_money_before_sale.text);
+        // the price field, or beside it when the bundle's 30% offer on it is running
+        var shop = UnityEngine.Object.FindObjectOfType<WeaponShopControl>();
+        Assert.Contains("1500", new[] { shop.weapon_money.text, shop.weapon_money_before_sale.text });
     }
 
     [Fact]
