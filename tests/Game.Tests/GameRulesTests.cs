@@ -37,7 +37,7 @@ public class GameRulesTests : PlayerTest
         finally { DeadHunter.MODE_EXTREME = false; }
         Assert.Equal(110f, LoadMission.mission_recomended_power);
         Assert.Equal(50, LoadMission.mission_reward);
-        Assert.Equal(new[] { 21, 22, 2 }, LoadMission.person_cuerpo);
+        Assert.Equal(new[] { 34, 26, 2 }, LoadMission.person_cuerpo);
         Assert.Equal(new[] { 0.7f, 0.7f, 0.75f }, LoadMission.initial_speed);
     }
 

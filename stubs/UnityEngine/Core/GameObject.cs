@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal bool keep;        // DontDestroyOnLoad
         internal bool isTemplate;  // a prefab loaded by Resources.Load
+        internal bool placeholder; // made by the scene loader for an empty field; not the scene's own component
         public string tag = "Untagged";
         public int layer;
 

@@ -125,6 +125,7 @@ namespace UnityEngine
             var built = new List<GameObject>();
             var byPath = new Dictionary<string, GameObject>();
             var values = new List<(string target, string value)>();
+            var empty = new HashSet<(Component, string)>();   // fields the file leaves empty with `= null`
             Engine.building++;
             try
             {
@@ -146,9 +147,9 @@ namespace UnityEngine
                         else if (type != typeof(Transform)) go.AddComponent(type);
                     }
                 }
-                foreach (var (target, value) in values) Assign(target, value, built, source);
+                foreach (var (target, value) in values) Assign(target, value, built, source, empty);
                 foreach (GameObject go in built.ToArray())
-                    foreach (Component c in go.components.ToArray()) Fill(c, built, 0);
+                    foreach (Component c in go.components.ToArray()) Fill(c, built, 0, empty);
             }
             finally { Engine.building--; }
             return built;
@@ -170,7 +171,7 @@ namespace UnityEngine
             built.FirstOrDefault(g => g.name == name) ?? (built.Count > 0 && built[0].isTemplate ? null : GameObject.Find(name));
 
         // `Object.Component.field = value`; the component `GameObject` sets active, tag or layer.
-        static void Assign(string target, string value, List<GameObject> built, string source)
+        static void Assign(string target, string value, List<GameObject> built, string source, HashSet<(Component, string)> empty)
         {
             string[] parts = target.Split('.');
             if (parts.Length < 3) { Debug.LogError(source + ": can't read '" + target + "'"); return; }
@@ -191,6 +192,7 @@ namespace UnityEngine
             PropertyInfo p = f == null ? c.GetType().GetProperty(field) : null;
             Type type = f?.FieldType ?? p?.PropertyType;
             if (type == null) { Debug.LogError(source + ": " + comp + " has no " + field); return; }
+            if (value == "null") { empty.Add((c, field)); return; }
             object v = Parse(value, type, field, c, built);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
@@ -231,6 +233,13 @@ namespace UnityEngine
             }
             if (IsList(type) && value.StartsWith("["))
                 return Activator.CreateInstance(type, Parse(value, type.GetGenericArguments()[0].MakeArrayType(), field, owner, built));
+            if (type == typeof(LayerMask)) return (LayerMask)int.Parse(value, CultureInfo.InvariantCulture);
+            // a prefab of Resources, as an inspector field holds a prefab asset
+            if (typeof(Object).IsAssignableFrom(type) && File.Exists(Path.Combine(Application.dataPath, "Resources", value + ".prefab")))
+            {
+                var prefab = (GameObject)Resources.Load(value, typeof(GameObject));
+                return type == typeof(GameObject) ? prefab : type == typeof(Transform) ? prefab.transform : prefab.GetComponent(type);
+            }
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
@@ -240,11 +249,12 @@ namespace UnityEngine
 
         // The placeholder rule: an empty field of an engine type gets the scene's object of that name,
         // else (for the game's own scripts) the scene's one component of that type, else a blank object.
-        static void Fill(Component c, List<GameObject> built, int depth)
+        static void Fill(Component c, List<GameObject> built, int depth, HashSet<(Component, string)> empty = null)
         {
             if (c is Transform || depth > 2) return;
             foreach (FieldInfo f in Serialized(c.GetType()))
-                if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is not Object { destroyed: false })
+                if (empty != null && empty.Contains((c, f.Name))) continue;
+                else if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is not Object { destroyed: false })
                     f.SetValue(c, Resolve(f.Name, f.FieldType, c, built, depth));
                 else if ((f.FieldType.IsArray || IsList(f.FieldType)) && f.GetValue(c) == null)   // serialized as empty, as Unity does
                     f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
@@ -264,13 +274,13 @@ namespace UnityEngine
             }
             if (IsGameScript(type) && typeof(Component).IsAssignableFrom(type))
             {
-                Component[] existing = built.Select(g => g.GetComponent(type)).Where(x => x != null).ToArray();
+                Component[] existing = built.Where(g => !g.placeholder).Select(g => g.GetComponent(type)).Where(x => x != null).ToArray();
                 if (existing.Length == 1) return existing[0];
             }
             if (type.IsAbstract) return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject go = new GameObject(name, !owner.go.isTemplate) { isTemplate = owner.go.isTemplate };
+                GameObject go = new GameObject(name, !owner.go.isTemplate) { isTemplate = owner.go.isTemplate, placeholder = true };
                 go.transform._parent = owner.transform;
                 owner.transform.children.Add(go.transform);
                 built.Add(go);
