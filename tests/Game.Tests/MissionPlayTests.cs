@@ -8,6 +8,8 @@ public class MissionPlayTests : PlayerTest
     {
         DeadHunter.MODE_CUTSCENE = false;
         DeadHunter.tutorial_status = 99;
+        DeadHunter.not_recomended_requeriments_weapon = 0;
+        WeaponsManager.id_arma_selected = -1;   // the weapons of this test's save
     }
 
     static AutoFireCS Fire => UnityEngine.Object.FindObjectOfType<AutoFireCS>();
@@ -70,6 +72,7 @@ public class MissionPlayTests : PlayerTest
         Assert.NotNull(GameObject.Find("MODE_TUTORIAL/game1/1"));
         Assert.Equal(DeadHunter.STATUS_GAME_PLAYING, DeadHunter.status_game);
         DeadHunter.MODE_CUTSCENE = false;
+        DeadHunter.tutorial_status = 99;
     }
 
     [Fact]
