@@ -141,6 +141,7 @@ public class options : MonoBehaviour {
 		// ejes is treated as ±1. Multiplying by -1 flips it, and checkejes picks the label by
 		// comparing against 1.
 		DeadHunter.ejes=DeadHunter.ejes*-1;
+		PlayerPrefs.SetInt("axis",DeadHunter.ejes);
 		checkejes();
 	}
 
