@@ -196,11 +196,11 @@ public class DHStorekit : MonoBehaviour {
 		item_template.SetActive(false);
 		ui_purchasing_process.SetActive(false);
 
-		IAPManager.OnNewPacks += NewPacksAvailable;
-		
 		if (! IAPManager.IAPlist_PRE_loaded) {
 			IAPManager.Load_IAPs();
 		}
+
+		IAPManager.OnNewPacks += NewPacksAvailable;
 
 		if (preload) {
 			create_items();

@@ -202,7 +202,7 @@ public static class DeadHunter
 	public static int counter_show_offer_powerups = 0;
 	public static bool starterlastopportunidad = false;
 	public static int starterpackSecondsAvailable = 3600;	// seconds of play time
-	public static string missiontoshowstarterpack = "115";	// map, type and number joined
+	public static string missiontoshowstarterpack = "118";	// map, type and number joined (after the tutorial's six)
 	public static int contadorsegundosjugados = 0;
 	public static int heart_every_minutes = 10;
 

@@ -37,6 +37,7 @@ public class MissionSelectTests : PlayerTest
         Send("press_unlockMap");
         Assert.Equal(0, SaveLoadData.loadInt("region_unlocked_2", 0));
         Assert.Equal(10, SaveLoadData.loadInt("gold", 0));
+        GameObject.Find("uiIAPurchases(Clone)").SendMessage("close_store");   // the store it opened for gold
 
         SaveLoadData.saveInt("gold", 60);
         Send("press_unlockMap");

@@ -80,6 +80,7 @@ public class ShopTests : PlayerTest
         Assert.Equal(-1, Saved("weapon_3_unlocked"));
         Assert.Equal(0, Saved("id_arma_primaria"));
         Assert.NotNull(GameObject.Find("uiIAPurchases(Clone)"));
+        Send("uiIAPurchases(Clone)", "close_store");
         Assert.False(DeadHunter.is_ui_window_opened);
     }
 

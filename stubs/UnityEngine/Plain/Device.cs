@@ -49,14 +49,15 @@ namespace UnityEngine
     public delegate void AndroidJavaRunnable();
 
     /// <summary>A Java object on the device. There is none: calls do nothing and give default values,
-    /// and a Java object asked for is a blank one, so that a chain of calls does nothing too.</summary>
+    /// and a Java object asked for is a blank one, so that a chain of calls does nothing too. A call
+    /// that returns nothing (a request to the host, e.g. a payment) is logged.</summary>
     public class AndroidJavaObject : IDisposable
     {
         internal AndroidJavaObject() { }
 
         internal static T Default<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default;
 
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args) => Debug.Log("[Android] " + methodName + "(" + string.Join(", ", args) + ")");
         public T Call<T>(string methodName, params object[] args) => Default<T>();
         public T CallStatic<T>(string methodName, params object[] args) => Default<T>();
         public T GetStatic<T>(string fieldName) => Default<T>();
