@@ -243,7 +243,6 @@ namespace UnityEngine
                 var prefab = (GameObject)Resources.Load(value, typeof(GameObject));
                 return type == typeof(GameObject) ? prefab : type == typeof(Transform) ? prefab.transform : prefab.GetComponent(type);
             }
-            if (typeof(Object).IsAssignableFrom(type) && value.StartsWith("Resources/")) return Resources.Load(value.Substring(10), type);   // an asset, e.g. a prefab
             if (typeof(Object).IsAssignableFrom(type)) return Resolve(value, type, owner, built, 0);
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
