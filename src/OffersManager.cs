@@ -48,8 +48,8 @@ public class OffersManager : MonoBehaviour
     public static void cancelLastOffer()
     {
         Debug.Log("cancelada la oferta:" + offerToShow);
-        PlayerPrefs.SetInt("offer" + offerToShow,1);
         IOffer offer = GetOfferToShow();
+        PlayerPrefs.SetInt("offer" + offer.ID,1);
         offer.OfferDone = true;
         offerToShow = -1;
     }
