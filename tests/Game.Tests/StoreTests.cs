@@ -120,7 +120,7 @@ public class StoreTests : PlayerTest, IDisposable
         PlayerPrefs.SetInt("timeplayed", DeadHunter.starterpackSecondsAvailable - 320);
         DeadHunter.contadorsegundosjugados = 0;
         Play("intro0", 45);
-        var counter = GameObject.Find("StarterPack/starter_obj/countertext").GetComponent<tk2dTextMesh>();
+        var counter = GameObject.Find("StarterPack/countertext").GetComponent<tk2dTextMesh>();
         string before = counter.text;
         Assert.NotNull(GameObject.Find("ui_starterpack_middle(Clone)"));
         Assert.Null(GameObject.Find("ui_starterpack_last(Clone)"));
@@ -136,13 +136,13 @@ public class StoreTests : PlayerTest, IDisposable
     public void TheStarterPackBoughtEndsTheOfferAndItsBanner()
     {
         PlayMain(("last_mission_number_unblocked", 7));
-        Assert.NotNull(GameObject.Find("StarterPack/starter_obj"));
+        Assert.NotNull(GameObject.Find("StarterPack"));
         OpenStore();
         AdsManager.instance.payHandlerSuccess("11");
         Engine.Frames(1);
         Assert.Equal(1, SaveLoadData.loadInt("weapon_6_unlocked", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("starterlastoffer", 0));
-        Assert.Null(GameObject.Find("StarterPack/starter_obj"));
+        Assert.Null(GameObject.Find("StarterPack"));
     }
 
     [Fact]
