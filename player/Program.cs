@@ -46,6 +46,10 @@ static class Program
                     EtceteraAndroidManager.Answer(words.Length > 1 ? line.Trim().Substring(6).Trim() : null);
                     Engine.Frames(1);
                     break;
+                case "push" when words.Length >= 2:   // a push that brings a gift, as the absent push service would hand it to the game
+                    DeadHunter.PUSH_GIFT = words[1];
+                    DeadHunter.PUSH_active = true;
+                    break;
                 case "show": Console.Write(Engine.Describe()); break;
                 case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
                 default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | alert [BUTTON] | show | prefs | quit"); break;

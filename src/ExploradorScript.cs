@@ -728,7 +728,7 @@ public class ExploradorScript : MonoBehaviour
         if (ExplorerActions.myLastAction.radar > 0 && !esta_volviendo)
         {
             int radar = ExplorerActions.myLastAction.radar;
-            eventlogger = eventlogger + ".^5" + LoadLanguage.gettext("He encontrado Hollow Bullets") + " " + radar + "^2";
+            eventlogger = eventlogger + ".^5" + LoadLanguage.gettext("He encontrado Celulas de Radar") + " " + radar + "^2";
             boy_radar += radar;
             PlayerPrefs.SetInt("boy_radar" + ExplorerID, boy_radar);
         }

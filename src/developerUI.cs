@@ -56,18 +56,19 @@ public class developerUI : MonoBehaviour {
 		
 	}
 	
+	// The three time shifts move the clock of explorer 1, the one that main shows first.
 	void add10minutes_explorer(){
 		// If no start time is saved, now is used, so one press always yields a start ten minutes
 		// in the past.
-		int boy_starttime = PlayerPrefs.GetInt("boy_starttime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		int boy_starttime = PlayerPrefs.GetInt("boy_starttime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		// 600 seconds is ten minutes; moving the start back makes the run look that much older.
 		boy_starttime-=600;
-		PlayerPrefs.SetInt("boy_starttime",boy_starttime);
-		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		PlayerPrefs.SetInt("boy_starttime1",boy_starttime);
+		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		// Login time moves back by the same 600 seconds, so the gap between start and last login
 		// stays the same.
 		boy_lastlogintime-=600;
-		PlayerPrefs.SetInt("boy_lastlogintime",boy_lastlogintime);
+		PlayerPrefs.SetInt("boy_lastlogintime1",boy_lastlogintime);
 	
 		ExploradorScript myexplorador = (ExploradorScript)FindObjectOfType(typeof(ExploradorScript));
 		if(myexplorador)
@@ -77,15 +78,15 @@ public class developerUI : MonoBehaviour {
 	}
 	
 	void add60minutes_explorer(){
-		int boy_starttime = PlayerPrefs.GetInt("boy_starttime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		int boy_starttime = PlayerPrefs.GetInt("boy_starttime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		// 3600 seconds is one hour, but the login time below still moves back only 600, so the two
 		// drift apart by 3000 seconds.
 		boy_starttime-=3600;
-		PlayerPrefs.SetInt("boy_starttime",boy_starttime);
+		PlayerPrefs.SetInt("boy_starttime1",boy_starttime);
 		
-		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		boy_lastlogintime-=600;
-		PlayerPrefs.SetInt("boy_lastlogintime",boy_lastlogintime);
+		PlayerPrefs.SetInt("boy_lastlogintime1",boy_lastlogintime);
 		
 		ExploradorScript myexplorador = (ExploradorScript)FindObjectOfType(typeof(ExploradorScript));
 		if(myexplorador)
@@ -95,15 +96,15 @@ public class developerUI : MonoBehaviour {
 	}
 	
 	void add24horas_explorer(){
-		int boy_starttime = PlayerPrefs.GetInt("boy_starttime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		int boy_starttime = PlayerPrefs.GetInt("boy_starttime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		// 86400 seconds is one day; login again moves back only 600, leaving start and login 85800
 		// seconds further apart.
 		boy_starttime-=86400;
-		PlayerPrefs.SetInt("boy_starttime",boy_starttime);
+		PlayerPrefs.SetInt("boy_starttime1",boy_starttime);
 		
-		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime",(int)ConvertTime.convert_seconds(DateTime.Now));
+		int boy_lastlogintime = PlayerPrefs.GetInt("boy_lastlogintime1",(int)ConvertTime.convert_seconds(DateTime.Now));
 		boy_lastlogintime-=600;
-		PlayerPrefs.SetInt("boy_lastlogintime",boy_lastlogintime);
+		PlayerPrefs.SetInt("boy_lastlogintime1",boy_lastlogintime);
 		
 		
 		ExploradorScript myexplorador = (ExploradorScript)FindObjectOfType(typeof(ExploradorScript));
