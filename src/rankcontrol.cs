@@ -1,6 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// The rank counter: shows the saved "rank" (a float); suma saves the raised rank at once and
-/// counts the shown number to it over the given seconds.
+/// counts the shown number to it over the given seconds. A new whole rank opens the next-rank box
+/// (Prefabs/ui_box_nextrankscript).
 /// </summary>
 public class rankcontrol : countercontrol {
 
@@ -19,6 +22,8 @@ public class rankcontrol : countercontrol {
 	}
 
 	public void suma(float cantidad, float seconds) {
+		int before = Mathf.FloorToInt(load());
 		add(cantidad, false, seconds);
+		if (Mathf.FloorToInt(load()) > before) Instantiate(Resources.Load("Prefabs/ui_box_nextrankscript"));
 	}
 }

@@ -1,0 +1,188 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The results screen (Prefabs/UIFinalGame, ui_resultado) after the first run's tutorial mission 1-1-1.
+public class ResultsTests : PlayerTest, IDisposable
+{
+    public ResultsTests()
+    {
+        DeadHunter.not_recomended_requeriments_weapon = DeadHunter.counter_show_offer_powerups = 0;
+        WeaponsManager.id_arma_selected = -1;   // the weapons of this test's save
+    }
+
+    void IDisposable.Dispose()
+    {
+        AdsManager.ggType = DeadHunter.counter_show_offer_powerups = 0;
+        DeadHunter.is_ui_window_opened = DeadHunter.MODE_CUTSCENE = false;
+        DeadHunter.tutorial_status = 99;
+        Dispose();
+    }
+
+    static AutoFireCS Fire => UnityEngine.Object.FindObjectOfType<AutoFireCS>();
+    static GameObject Results => GameObject.Find("UIFinalGame");
+    static string Text(string name) => GameObject.Find(name).GetComponent<tk2dTextMesh>().text;
+    static int Money => SaveLoadData.loadInt("money", 0);
+
+    // A first run to the tutorial's cutscene (intro0 starts the ads layer), then play.
+    void PlayTutorial()
+    {
+        Play("intro0", 105);
+        GameObject.Find("MODEINTRO(Clone)").SendMessage("Comienza");
+        Engine.Frames(180);
+    }
+
+    // A finger drag that turns the view onto a body part, and one shot through the scope (as MissionPlayTests).
+    static void Shoot(int person, string part)
+    {
+        Transform view = Fire.transform;
+        Vector3 d = GameObject.Find("person" + person + "/" + part).transform.position - view.position;
+        double yaw = Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
+        float k = Fire.rotateSpeed * Fire.move_sensibilidad * 0.01f;
+        FingerGestures.Drag(new Vector2(640, 360), new Vector2((float)(Delta(view.eulerAngles.y, yaw) / (k * 1024f / Screen.width)),
+            -(float)(Delta(view.eulerAngles.x, pitch) / (k * 0.5f * 768f / Screen.height))));
+        Engine.Frames(1);
+        Fire.SendMessage("cambiazoom");
+        Engine.Frames(10);
+        Fire.SendMessage("start_dispara");
+        Fire.SendMessage("stop_dispara");
+        Engine.Frames(40);
+        Fire.SendMessage("cambiazoom");
+        Engine.Frames(10);
+    }
+
+    static double Delta(double from, double to) => ((to - from) % 360 + 540) % 360 - 180;
+
+    // Both zombies of the tutorial shot in the head; the results count to the end.
+    void WinTutorial()
+    {
+        PlayTutorial();
+        Shoot(1, "cabeza");
+        Shoot(0, "cabeza");
+        Engine.Frames(150);
+    }
+
+    // The tutorial's human shot: the mission fails.
+    void FailTutorial()
+    {
+        PlayTutorial();
+        Shoot(2, "pecho");
+        Engine.Frames(90);
+    }
+
+    [Fact]
+    public void WinningTheTutorialPaysKillsHeadshotsAndRewardRaisesTheRankAndUnlocksMission112()
+    {
+        PlayTutorial();
+        int money = Money;
+        float rank = SaveLoadData.loadFloat("rank", 0);
+        Shoot(1, "cabeza");
+        Shoot(0, "cabeza");
+        Engine.Frames(150);
+        Assert.Equal("MISSION COMPLETE", Text("UIFinalGame/final_text"));
+        Assert.Equal("100", Text("UIFinalGame/objetivo_text"));
+        Assert.Equal("10", Text("UIFinalGame/zombiesdied_text"));   // 2 zombies × 5
+        Assert.Equal("20", Text("UIFinalGame/headshots_text"));     // 2 headshots × money_for_headshot 10
+        Assert.Equal("156", Text("UIFinalGame/total_text"));        // (100 + 10 + 20) × 1.2: 2 shots for 2 zombies is perfect
+        Assert.Equal(money + 156, Money);
+        Assert.Equal((money + 156) + "", Text("UIUpperMenu(Clone)/money"));
+        Assert.Equal(rank + 1, SaveLoadData.loadFloat("rank", 0));
+        Assert.Equal("+10", Text("ui_box_nextrankscript(Clone)/nextranktext"));
+        Assert.Equal(2, SaveLoadData.loadInt("last_mission_number_unblocked", 0));
+        Assert.Equal(2, SaveLoadData.loadInt("last_diary_day_unblocked_1", 0));
+    }
+
+    [Fact]
+    public void GoToMainMenuShowsMainWithTheNewMoney()
+    {
+        WinTutorial();
+        Results.SendMessage("go_to_main_menu");
+        Engine.Frames(15);
+        Assert.Equal("main", Scene);
+        Engine.Frames(5);
+        Assert.Equal("656", Text("money"));   // the first run's 500 and the tutorial's 156
+    }
+
+    [Fact]
+    public void AFailedMissionPaysNothingAndReiniciarReplaysItForAHeart()
+    {
+        int money = 0;
+        PlayTutorial();
+        money = Money;
+        Shoot(2, "pecho");
+        Engine.Frames(90);
+        Assert.Equal("YOU SHOT A HUMAN", Text("UIFinalGame/final_text"));
+        Assert.Equal("0", Text("UIFinalGame/total_text"));
+        Assert.Equal(money, Money);
+        // a third retry offers power-ups, but not to a player still in the tutorial (before mission 1-1-6)
+        DeadHunter.counter_show_offer_powerups = 2;
+        Results.SendMessage("reiniciar");
+        AssertReplayedForAHeart();
+    }
+
+    // The mission's room again (the tutorial from its cutscene), one heart of ten spent.
+    void AssertReplayedForAHeart()
+    {
+        Engine.Frames(40);
+        Assert.Equal(9, EncryptedPlayerPrefs.GetInt("actual_hearts", 0));
+        Assert.Equal(2, log.ToString().Split("Loaded scene room").Length - 1);
+        Assert.Null(Results);
+    }
+
+    // A third retry after a failed mission, past the tutorial: a power-up's offer.
+    GameObject FailAndRetryToTheOffer()
+    {
+        FailTutorial();
+        SaveLoadData.saveInt("last_mission_number_unblocked", 6);
+        DeadHunter.counter_show_offer_powerups = 2;
+        Results.SendMessage("reiniciar");
+        Engine.Frames(1);
+        Assert.Equal(10, EncryptedPlayerPrefs.GetInt("actual_hearts", 10));
+        return UnityEngine.Object.FindObjectOfType<ui_offer_powerups>().gameObject;
+    }
+
+    [Fact]
+    public void AThirdRetryOffersAPowerUpAndRefusingItRetries()
+    {
+        GameObject offer = FailAndRetryToTheOffer();
+        Assert.True(DeadHunter.is_ui_window_opened);
+        offer.SendMessage("rechazar_oferta");
+        AssertReplayedForAHeart();
+    }
+
+    [Theory, InlineData("show_shop"), InlineData("show_iap")]
+    public void TheOffersShowShopGoesToTheWeaponShopAndShowIapOpensTheStore(string button)
+    {
+        FailAndRetryToTheOffer().SendMessage(button);
+        Engine.Frames(5);
+        if (button == "show_shop") Assert.Equal("tienda", Scene);
+        else Assert.NotNull(GameObject.Find("uiIAPurchases"));
+    }
+
+    [Theory, InlineData("go_to_weapon_shop", "tienda"), InlineData("go_to_improve_weapon", "improveweapon")]
+    public void TheResultsGoToTheWeaponShopAndTheUpgrades(string button, string scene)
+    {
+        FailTutorial();
+        Results.SendMessage(button);
+        Engine.Frames(15);
+        Assert.Equal(scene, Scene);
+    }
+
+    [Fact]
+    public void WithAVideoNetworkGoVideoRewardPaysTheTotalOnceMore()
+    {
+        PlayTutorial();
+        GameObject.Find("AdsManager").SendMessage("setGGType", "3");   // as the Android host names its network
+        Shoot(1, "cabeza");
+        Shoot(0, "cabeza");
+        Engine.Frames(150);
+        Assert.Equal("+156", Text("UIFinalGame/extra_premio_text"));
+        int money = Money;
+        Results.SendMessage("go_video_reward");
+        Engine.Frames(5);
+        Assert.Equal(money + 156, Money);
+        Assert.Null(GameObject.Find("extra_premio_obj"));
+        Results.SendMessage("OnMBEResultReceived", "CLOSE_FINISHED");   // a late answer of the video service
+        Assert.Equal(money + 156, Money);
+    }
+}
