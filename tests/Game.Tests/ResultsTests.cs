@@ -73,20 +73,15 @@ public class ResultsTests : PlayerTest, IDisposable
     [Fact]
     public void WinningTheTutorialPaysKillsHeadshotsAndRewardRaisesTheRankAndUnlocksMission112()
     {
-        PlayTutorial();
-        int money = Money;
-        float rank = SaveLoadData.loadFloat("rank", 0);
-        Shoot(1, "cabeza");
-        Shoot(0, "cabeza");
-        Engine.Frames(150);
+        WinTutorial();
         Assert.Equal("MISSION COMPLETE", Text("UIFinalGame/final_text"));
         Assert.Equal("100", Text("UIFinalGame/objetivo_text"));
         Assert.Equal("10", Text("UIFinalGame/zombiesdied_text"));   // 2 zombies × 5
         Assert.Equal("20", Text("UIFinalGame/headshots_text"));     // 2 headshots × money_for_headshot 10
         Assert.Equal("156", Text("UIFinalGame/total_text"));        // (100 + 10 + 20) × 1.2: 2 shots for 2 zombies is perfect
-        Assert.Equal(money + 156, Money);
-        Assert.Equal((money + 156) + "", Text("UIUpperMenu(Clone)/money"));
-        Assert.Equal(rank + 1, SaveLoadData.loadFloat("rank", 0));
+        Assert.Equal(656, Money);   // the first run's 500 and 156
+        Assert.Equal("656", Text("UIUpperMenu(Clone)/money"));
+        Assert.Equal(1f, SaveLoadData.loadFloat("rank", 0));   // the first run's 0 and the mission's 1
         Assert.Equal("+10", Text("ui_box_nextrankscript(Clone)/nextranktext"));
         Assert.Equal(2, SaveLoadData.loadInt("last_mission_number_unblocked", 0));
         Assert.Equal(2, SaveLoadData.loadInt("last_diary_day_unblocked_1", 0));
@@ -100,20 +95,16 @@ public class ResultsTests : PlayerTest, IDisposable
         Engine.Frames(15);
         Assert.Equal("main", Scene);
         Engine.Frames(5);
-        Assert.Equal("656", Text("money"));   // the first run's 500 and the tutorial's 156
+        Assert.Equal("656", Text("money"));
     }
 
     [Fact]
     public void AFailedMissionPaysNothingAndReiniciarReplaysItForAHeart()
     {
-        int money = 0;
-        PlayTutorial();
-        money = Money;
-        Shoot(2, "pecho");
-        Engine.Frames(90);
+        FailTutorial();
         Assert.Equal("YOU SHOT A HUMAN", Text("UIFinalGame/final_text"));
         Assert.Equal("0", Text("UIFinalGame/total_text"));
-        Assert.Equal(money, Money);
+        Assert.Equal(500, Money);
         // a third retry offers power-ups, but not to a player still in the tutorial (before mission 1-1-6)
         DeadHunter.counter_show_offer_powerups = 2;
         Results.SendMessage("reiniciar");
