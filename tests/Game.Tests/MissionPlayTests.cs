@@ -31,7 +31,7 @@ public class MissionPlayTests : PlayerTest
     }
 
     // A finger drag that turns the view onto a point, at the speed AutoFireCS turns it.
-    static void AimAt(Vector3 point)
+    internal static void AimAt(Vector3 point)
     {
         Transform view = Fire.transform;
         Vector3 d = point - view.position;
@@ -46,7 +46,7 @@ public class MissionPlayTests : PlayerTest
     static double Delta(double from, double to) => ((to - from) % 360 + 540) % 360 - 180;
 
     // Aims through the scope at a part of a person and fires one shot, as the buttons do.
-    static void Shoot(int person, string part)
+    internal static void Shoot(int person, string part)
     {
         AimAt(GameObject.Find("person" + person + "/" + part).transform.position);
         Fire.SendMessage("cambiazoom");

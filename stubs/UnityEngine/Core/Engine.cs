@@ -54,6 +54,7 @@ namespace UnityEngine
                     if (r is IEnumerator e) StartCoroutine(mb, e, "Start");
                 }
             Run("FixedUpdate");
+            Physics.RollWheels();
             Physics.CheckTriggers();
             Run("Update");
             foreach (InvokeEntry inv in invokes.ToArray())

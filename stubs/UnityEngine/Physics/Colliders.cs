@@ -54,7 +54,7 @@ namespace UnityEngine
         public float sidewaysSlip { get; set; }
     }
 
-    /// <summary>A wheel: plain state, no size of its own, never on the ground.</summary>
+    /// <summary>A wheel: no size of its own, never on the ground; it rolls its body (Physics.RollWheels), which sets its rpm.</summary>
     public class WheelCollider : Collider
     {
         public float motorTorque { get; set; }

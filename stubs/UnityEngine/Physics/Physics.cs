@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: raycasts against collider bounds, and OnTriggerEnter for trigger bounds that come to overlap.
+// Part of the Unity engine stand-in: raycasts against collider bounds, OnTriggerEnter for trigger bounds that come to overlap,
+// and wheels that roll the body they are on.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -70,6 +71,31 @@ namespace UnityEngine
             if (axis < 0 || tEnter > tExit || tEnter < 0f) return false;
             normal = axis == 0 ? new Vector3(sign, 0f, 0f) : axis == 1 ? new Vector3(0f, sign, 0f) : new Vector3(0f, 0f, sign);
             return true;
+        }
+
+        // ---- wheels ----
+
+        /// <summary>Called by the frame loop before the triggers: a body with wheels (WheelCollider) rolls on flat ground. The
+        /// wheels' motor torque, over a wheel radius of 0.5 and the body's mass, pushes it along its forward, its drag slows
+        /// it, a steered wheel turns it over its wheelbase, and each wheel's rpm follows its speed. Nothing else moves a body.</summary>
+        internal static void RollWheels()
+        {
+            const float radius = 0.5f;
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                WheelCollider[] wheels = body.GetComponentsInChildren<WheelCollider>();
+                if (wheels.Length == 0 || body.isKinematic) continue;
+                Transform t = body.transform;
+                float dt = Time.deltaTime, speed = Vector3.Dot(body.velocity, t.forward);
+                speed += wheels.Sum(w => w.motorTorque) / radius / body.mass * dt;
+                speed -= speed * body.drag * dt;
+                float wheelbase = Mathf.Max(1f, wheels.Max(w => w.transform.localPosition.z) - wheels.Min(w => w.transform.localPosition.z));
+                float steer = wheels.Select(w => w.steerAngle).FirstOrDefault(a => a != 0f);
+                t.Rotate(0f, speed * dt * Mathf.Sin(steer * Mathf.Deg2Rad) / wheelbase * Mathf.Rad2Deg, 0f);
+                body.velocity = t.forward * speed;
+                t.position += body.velocity * dt;
+                foreach (WheelCollider w in wheels) w.rpm = speed / (2f * Mathf.PI * radius) * 60f;
+            }
         }
 
         // ---- triggers ----

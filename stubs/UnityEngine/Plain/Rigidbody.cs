@@ -1,4 +1,5 @@
-// Part of the Unity engine stand-in: rigid bodies and joints, plain state; forces only change the velocity, nothing is simulated.
+// Part of the Unity engine stand-in: rigid bodies and joints, plain state; forces only change the velocity, nothing is simulated
+// but the roll of a body on wheels (Physics.RollWheels).
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -10,6 +11,7 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public float drag { get; set; }
         public Vector3 centerOfMass { get; set; }
+        public float mass { get; set; } = 1f;
 
         // What a force does to a velocity in one physics step, for a body of mass 1.
         static Vector3 Change(Vector3 force, ForceMode mode) =>
