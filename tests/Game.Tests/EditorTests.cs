@@ -37,6 +37,8 @@ public class EditorTests : PlayerTest, System.IDisposable
     // ServerMaps' create window, then the editor in the level's room.
     static void CreateLevel()
     {
+        Engine.Boot("intro0");   // a first run
+        Engine.Frames(45);
         Engine.Boot("ServerMaps");
         Engine.Frames(3);
         Send("ServerMapsRequest", "open_create_ui");
