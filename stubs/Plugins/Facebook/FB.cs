@@ -54,6 +54,21 @@ public static class FB
 	/// <summary>The requests not deleted yet: those sent to the player and those it sent.</summary>
 	public static readonly List<Request> Requests = new List<Request>();
 
+	// The player's way to give the local player friends, read once: UNITY_FB_FRIENDS="id=name:score,..."
+	// (no score: a friend who hasn't played yet) and UNITY_FB_REQUESTS="fromid=data,..." (requests sent to the player).
+	static FB()
+	{
+		foreach (string[] f in Setting("UNITY_FB_FRIENDS"))
+		{
+			Friends[f[0]] = f[1];
+			if (f.Length > 2) Scores[f[0]] = int.Parse(f[2]);
+		}
+		foreach (string[] r in Setting("UNITY_FB_REQUESTS")) Requests.Add(new Request(r[0], LocalId, r[1], r[1]));
+	}
+
+	static IEnumerable<string[]> Setting(string name) =>
+		(Environment.GetEnvironmentVariable(name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(e => e.Split('=', ':'));
+
 	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get; private set; }
 	public static string UserId => IsLoggedIn ? LocalId : "";

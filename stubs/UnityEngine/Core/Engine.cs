@@ -355,7 +355,8 @@ namespace UnityEngine
         /// <summary>The active scene and its active objects, with the text that each one shows.</summary>
         public static string Describe()
         {
-            var sb = new System.Text.StringBuilder("scene: " + SceneManager.GetActiveScene().name + "\n");
+            var sb = new System.Text.StringBuilder("scene: " + SceneManager.GetActiveScene().name
+                + (Time.timeScale == 1f ? "" : " (time scale " + Time.timeScale + ")") + "\n");
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.transform.parent != null || !go.activeInHierarchy) continue;
