@@ -42,6 +42,10 @@ static class Program
                     FingerGestures.Touch(new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)));
                     Engine.Frames(1);
                     break;
+                case "joystick" when words.Length == 3:
+                    UltimateJoystick.held = new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+                    Engine.Frames(1);
+                    break;
                 case "alert":
                     EtceteraAndroidManager.Answer(words.Length > 1 ? line.Trim().Substring(6).Trim() : null);
                     Engine.Frames(1);

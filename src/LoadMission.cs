@@ -674,7 +674,9 @@ public class LoadMission : MonoBehaviour
 			else
 			{
 				string myfileName = "scenes/" + region + "/" + typemission + "/mission_" + region + "_" + typemission + "_" + numberofmision;
-				if (DeadHunter.MODE_LEVEL_LOADFROMRESOURCES)
+				// The missions of type 99 (the bonus round, the trailer, the region previews) and those
+				// of playing as a zombie are not copied to the documents: they are read from Resources.
+				if (DeadHunter.MODE_LEVEL_LOADFROMRESOURCES || typemission == 99 || (DeadHunter.MODE_MULTIPLAYER && DeadHunter.MODE_MULTIPLAYER_ISZOMBIE))
 				{
 					AssetBundle bundle = AssetBundleManager.getAssetBundle();
 					TextAsset asset = new TextAsset();

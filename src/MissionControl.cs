@@ -1592,7 +1592,8 @@ public class MissionControl : MonoBehaviour
 		DeadHunter.SCENEPREVIEW = region;
 		if(DeadHunter.sendGA){
 		}
-		SceneManager.LoadScene("room"+region);
+		// Region 1's scene is room, the others' room<region>.
+		SceneManager.LoadScene(region == 1 ? "room" : "room"+region);
 	}
 	
 	private long convert_seconds(DateTime mytime){

@@ -38,7 +38,22 @@ namespace UnityEngine
 
         /// <summary>Makes the named state current; a name without a layer is in "Base Layer".</summary>
         public void Play(string stateName) => state = StringToHash(stateName.Contains(".") ? stateName : "Base Layer." + stateName);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { nameHash = state };
+        /// <summary>The controller's transitions that a job needs, each `trigger&amp;bool&amp;!bool>state`: when its trigger
+        /// and bools are set and its `!` bools are not, as the state is read, the state becomes current and uses up the trigger.</summary>
+        public string[] transitions;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            foreach (string t in transitions ?? new string[0])
+            {
+                string[] when = t.Split('>')[0].Split('&');
+                if (System.Array.TrueForAll(when, c => c.StartsWith("!") ? !Get<bool>(c.Substring(1)) : Get<bool>(c)))
+                {
+                    parameters[when[0]] = false;
+                    Play(t.Split('>')[1]);
+                }
+            }
+            return new AnimatorStateInfo { nameHash = state };
+        }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
     }
 
