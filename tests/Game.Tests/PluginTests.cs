@@ -61,25 +61,15 @@ public class PluginTests : PlayerTest
     [Fact]
     public void ARainMissionPutsTheLightAtItsRainPlaceWithARainShadow()
     {
-        Play("DW_Menu", 1);
-        SaveMissions.checkpath();
-        SaveMissions.copyResourcesToDocuments();
-        LoadMission.carga_mision("", 1, 3, 1);
-        var weather = new GameObject("light", typeof(LightVolumeWeather), typeof(ShadowVolumeSource)).GetComponent<LightVolumeWeather>();
-        weather.trlight = weather.transform;
-        weather.shadow_volume = weather.GetComponent<ShadowVolumeSource>();
-        weather.weathers_pos = new Transform[3];
-        for (int i = 0; i < 3; i++)
-        {
-            weather.weathers_pos[i] = new GameObject("weather" + i).transform;
-            weather.weathers_pos[i].position = new Vector3(i, 10f, 0f);
-            weather.weathers_pos[i].rotation = Quaternion.Euler(30f * i, 0f, 0f);
-        }
-        Engine.Frames(1);
+        Play("intro0", 45);   // a first run copies the missions out
+        LoadMission.mission_map = 1;   // mission 1-3-1, a rain mission, as mission select starts it
+        LoadMission.last_type_mission_selected = 3;
+        LoadMission.last_mission_1_unblocked = LoadMission.last_mission_2_unblocked = 1;
+        Play("room", 30);
         Assert.Equal("rain", LoadMission.weather);
-        Assert.Equal(new Vector3(2f, 10f, 0f), weather.trlight.position);
-        Assert.Equal(Quaternion.Euler(60f, 0f, 0f), weather.trlight.rotation);
-        Assert.Equal(new Color(0f, 0f, 0f, 0.2f), weather.shadow_volume.ShadowColor);
+        GameObject light = GameObject.Find("light");
+        Assert.Equal(GameObject.Find("lights/light_rain").transform.position, light.transform.position);
+        Assert.Equal(new Color(0f, 0f, 0f, 0.2f), light.GetComponent<ShadowVolumeSource>().ShadowColor);
     }
 
     [Fact]
