@@ -109,12 +109,6 @@ public class ContentServerTests : PlayerTest, IDisposable
     {
         server.Close();
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
-        DeadHunter.heart_every_minutes = hearts;
-        AssetBundleLoaderManager.Unload(ServerOffersLoader.BUNDLE_NAME, true);
-        AssetBundleLoaderManager.Unload(ServerWeaponsLoader.BUNDLE_NAME, true);
-        WeaponsManager.weapons_loaded = false;
-        typeof(OffersManager).GetField("offersLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        IAPManager.IAPlist_PRE_loaded = false;
         Directory.Delete(folder, true);
         base.Dispose();
     }

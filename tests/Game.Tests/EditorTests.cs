@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EditorTests : PlayerTest, System.IDisposable
+public class EditorTests : PlayerTest
 {
     public EditorTests() => PlayerPrefs.SetString("editorplus", "Z");
 
@@ -146,11 +146,4 @@ public class EditorTests : PlayerTest, System.IDisposable
         Assert.Equal(added, Find("person3").transform.position);
     }
 
-    void System.IDisposable.Dispose()
-    {
-        DeadHunter.MODE_LEVEL_LOCAL_EDITOR = DeadHunter.MODE_LEVEL_EDITOR = DeadHunter.MODE_LEVEL_TEST = DeadHunter.MODE_TEST_LOCALMISSION = false;
-        DeadHunter.is_ui_window_opened = false;
-        ServerMaps.newemptymission = false;
-        base.Dispose();
-    }
 }

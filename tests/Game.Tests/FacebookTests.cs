@@ -4,29 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // The Facebook panel of main (DHFacebook) through the sign-in stand-in, and the in-mission prompt.
-public class FacebookTests : PlayerTest, IDisposable
+public class FacebookTests : PlayerTest
 {
-    public FacebookTests() => ResetStatics();
-
-    void IDisposable.Dispose()
-    {
-        ResetStatics();
-        Dispose();
-    }
-
-    // The stand-in's account and what DHFacebook read from it outlive the engine's boot.
-    static void ResetStatics()
-    {
-        FB.Logout();
-        FB.Friends.Clear();
-        FB.Scores.Clear();
-        FB.Requests.Clear();
-        FBParameters.reset_values();
-        DeadHunter.MODE_CUTSCENE = false;
-        DeadHunter.tutorial_status = 99;
-        WeaponsManager.id_arma_selected = -1;
-    }
-
     static void Send(string target, string method)
     {
         GameObject.Find(target).SendMessage(method);

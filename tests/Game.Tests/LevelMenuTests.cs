@@ -205,10 +205,6 @@ public class LevelMenuTests : PlayerTest, IDisposable
     {
         server.Close();
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        DeadHunter.MODE_LEVEL_LOCAL_EDITOR = DeadHunter.MODE_TEST_LOCALMISSION = DeadHunter.is_ui_window_opened = false;
-        DeadHunter.TestScene = string.Empty;
-        ServerMaps.newemptymission = false;
         Directory.Delete(folder, true);
         base.Dispose();
     }

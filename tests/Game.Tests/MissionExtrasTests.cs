@@ -6,14 +6,6 @@ using Xunit;
 // the sensitivity of the pause panel, and the helicopter and car missions of region 1.
 public class MissionExtrasTests : PlayerTest
 {
-    public MissionExtrasTests()
-    {
-        DeadHunter.MODE_CUTSCENE = false;
-        DeadHunter.tutorial_status = 99;
-        DeadHunter.not_recomended_requeriments_weapon = 0;
-        WeaponsManager.id_arma_selected = -1;
-    }
-
     static AutoFireCS Fire => Object.FindObjectOfType<AutoFireCS>();
     static PersonControl2 Person(int id) => GameObject.Find("person" + id).GetComponent<PersonControl2>();
     static void Send(string method) { Fire.SendMessage(method); Engine.Frames(1); }

@@ -4,14 +4,6 @@ using Xunit;
 
 public class MissionPlayTests : PlayerTest
 {
-    public MissionPlayTests()
-    {
-        DeadHunter.MODE_CUTSCENE = false;
-        DeadHunter.tutorial_status = 99;
-        DeadHunter.not_recomended_requeriments_weapon = 0;
-        WeaponsManager.id_arma_selected = -1;   // the weapons of this test's save
-    }
-
     static AutoFireCS Fire => UnityEngine.Object.FindObjectOfType<AutoFireCS>();
     static PersonControl2 Person(int id) => GameObject.Find("person" + id).GetComponent<PersonControl2>();
 

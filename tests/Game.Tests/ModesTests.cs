@@ -4,16 +4,8 @@ using Xunit;
 
 // The modes that main's banners, options' credits and mission select's buttons start: playing as a zombie,
 // the bonus round, the credits trailer, the region preview and the zombie gallery.
-public class ModesTests : PlayerTest, IDisposable
+public class ModesTests : PlayerTest
 {
-    void IDisposable.Dispose()
-    {
-        DeadHunter.MODE_MULTIPLAYER = DeadHunter.MODE_MULTIPLAYER_ISZOMBIE = DeadHunter.MODE_BONUS = false;
-        DeadHunter.MODE_TRAILER = DeadHunter.MODE_SCENEPREVIEW = false;
-        LoadMission.last_map_played = LoadMission.last_type_mission_played = LoadMission.last_number_mission_played = 0;
-        UltimateJoystick.held = Vector2.zero;
-        Dispose();
-    }
 
     // main on a later run, after a mission past the tutorial's (1-1-5) was played in this run.
     void PlayMain(params (string key, int value)[] prefs)

@@ -128,9 +128,6 @@ public class OffersNewsTests : PlayerTest, IDisposable
     {
         if (server != null) server.Close();
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
-        AssetBundleLoaderManager.Unload(ServerOffersLoader.BUNDLE_NAME, true);
-        IAPManager.IAPlist_PRE_loaded = false;
-        ForgetTheLoadedOffers();
         base.Dispose();
     }
 }

@@ -4,27 +4,8 @@ using Xunit;
 
 // The options panel (options on ui_options) and the Google Play Games panel (DHGamecenter) of main,
 // from the saved data of a later run.
-public class OptionsTests : PlayerTest, IDisposable
+public class OptionsTests : PlayerTest
 {
-    public OptionsTests() => ResetStatics();
-
-    void IDisposable.Dispose()
-    {
-        ResetStatics();
-        Dispose();
-    }
-
-    // What these jobs change outside the saved data: the engine's boot keeps static state.
-    static void ResetStatics()
-    {
-        DeadHunter.ejes = 1;
-        DeadHunter.googleplay_try_connection = false;
-        DeadHunter.MODE_TRAILER = false;
-        PlayGameServices.signOut();
-        PlayGameServices.scores.Clear();
-        PlayGameServices.achievements.Clear();
-    }
-
     /// <summary>A first run, then a later one that reaches main; before it, saved values as a device would have them.</summary>
     void PlayMain(Action before = null)
     {

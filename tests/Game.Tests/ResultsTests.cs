@@ -3,22 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // The results screen (Prefabs/UIFinalGame, ui_resultado) after the first run's tutorial mission 1-1-1.
-public class ResultsTests : PlayerTest, IDisposable
+public class ResultsTests : PlayerTest
 {
-    public ResultsTests()
-    {
-        DeadHunter.not_recomended_requeriments_weapon = DeadHunter.counter_show_offer_powerups = 0;
-        WeaponsManager.id_arma_selected = -1;   // the weapons of this test's save
-    }
-
-    void IDisposable.Dispose()
-    {
-        AdsManager.ggType = DeadHunter.counter_show_offer_powerups = 0;
-        DeadHunter.is_ui_window_opened = DeadHunter.MODE_CUTSCENE = false;
-        DeadHunter.tutorial_status = 99;
-        Dispose();
-    }
-
     static AutoFireCS Fire => UnityEngine.Object.FindObjectOfType<AutoFireCS>();
     static GameObject Results => GameObject.Find("UIFinalGame");
     static string Text(string name) => GameObject.Find(name).GetComponent<tk2dTextMesh>().text;

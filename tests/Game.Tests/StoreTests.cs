@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class StoreTests : PlayerTest, IDisposable
+public class StoreTests : PlayerTest
 {
     // A first run, the saved values that playing would leave, then a later run to the main menu.
     void PlayMain(params (string key, int value)[] saved)
@@ -156,10 +156,4 @@ public class StoreTests : PlayerTest, IDisposable
         Assert.Equal(1, SaveLoadData.loadInt("weapon_15_unlocked", 0));
     }
 
-    public new void Dispose()
-    {
-        DeadHunter.is_ui_window_opened = DeadHunter.nopausestatus = DeadHunter.starterlastopportunidad = false;
-        DeadHunter.contadorsegundosjugados = 0;
-        base.Dispose();
-    }
 }
