@@ -142,8 +142,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.objects.Where(g => !g.destroyed && !g.isTemplate && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 }

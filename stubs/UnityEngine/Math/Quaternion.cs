@@ -184,7 +184,6 @@ namespace UnityEngine
                 a.w + (b.w - a.w) * t));
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 
         static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
