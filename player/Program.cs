@@ -56,7 +56,7 @@ static class Program
                     break;
                 case "show": Console.Write(Engine.Describe()); break;
                 case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
-                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | alert [BUTTON] | show | prefs | quit"); break;
+                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | joystick X Y | alert [BUTTON] | push GIFT | show | prefs | quit"); break;
             }
         }
         return 0;

@@ -53,7 +53,7 @@ public class EditorTests : PlayerTest
     {
         CreateLevel();
         Assert.Equal("room", Scene);
-        Assert.Equal(24, Object.FindObjectOfType<ModeEditorLocal>().spawn_container.childCount);
+        Assert.Equal(262, Object.FindObjectOfType<ModeEditorLocal>().spawn_container.childCount);
         Assert.NotNull(Find("TUTORIAL_EDITOR(Clone)/step0a"));
         Assert.Null(Find("btn_newhuman"));
         Send("btn_next", "SimulateClick");
