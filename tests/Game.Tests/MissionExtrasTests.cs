@@ -55,6 +55,18 @@ public class MissionExtrasTests : PlayerTest
     }
 
     [Fact]
+    public void ACriticalHitCutsOffTheBoneNearestIt()
+    {
+        PlayMission(2);
+        DeadHunter.lastCriticalHit = 0;   // as after a run of shots without a critical
+        MissionPlayTests.Shoot(1, "cabeza");
+        Assert.Contains("[LimbHacker] person1: mixamorig:Neck severed", log.ToString());
+        Transform neck = Object.FindObjectsOfType<Transform>().Single(t => t.name == "mixamorig:Neck" && t.parent == null);
+        Assert.NotNull(neck.Find("mixamorig:Head"));
+        Assert.NotNull(neck.GetComponent<Rigidbody>());   // a piece with no ragdoll bone falls whole
+    }
+
+    [Fact]
     public void TheRadarStopsThePeopleMarksTheZombiesAndEndsOnItsTimer()
     {
         SaveLoadData.saveInt("radarcells", 1);

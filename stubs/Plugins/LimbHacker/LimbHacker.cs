@@ -1,6 +1,6 @@
 // Stand-in for the Limb Hacker plug-in (mesh slicing of skinned characters): no mesh is cut or
 // drawn. Severing a joint of a Hackable character splits that joint, with the bones below it, off
-// as an object of its own.
+// as an object of its own, and hands both pieces to the character's slice handlers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,6 +37,8 @@ public class LimbHacker
 			{
 				bone.parent = null;
 				Debug.Log("[LimbHacker] " + go.name + ": " + jointName + " severed");
+				foreach (AbstractSliceHandler handler in go.GetComponents<AbstractSliceHandler>())
+					handler.handleSlice(new[] { go, bone.gameObject });
 				return;
 			}
 	}

@@ -136,7 +136,7 @@ namespace UnityEngine
                     if (line.Length == 0 || line.StartsWith("#")) continue;
                     int eq = line.IndexOf('=');
                     if (eq > 0) { values.Add((line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim())); continue; }
-                    int colon = line.IndexOf(':');
+                    int colon = line.EndsWith(":") ? line.Length - 1 : line.IndexOf(": ");   // a name may hold a colon (mixamorig:Head)
                     string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
                     GameObject go = ObjectAt(path, byPath, built, template);
                     if (colon < 0) continue;
