@@ -18,26 +18,7 @@ public class ResultsTests : PlayerTest
         Engine.Frames(180);
     }
 
-    // A finger drag that turns the view onto a body part, and one shot through the scope (as MissionPlayTests).
-    static void Shoot(int person, string part)
-    {
-        Transform view = Fire.transform;
-        Vector3 d = GameObject.Find("person" + person + "/" + part).transform.position - view.position;
-        double yaw = Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
-        float k = Fire.rotateSpeed * Fire.move_sensibilidad * 0.01f;
-        FingerGestures.Drag(new Vector2(640, 360), new Vector2((float)(Delta(view.eulerAngles.y, yaw) / (k * 1024f / Screen.width)),
-            -(float)(Delta(view.eulerAngles.x, pitch) / (k * 0.5f * 768f / Screen.height))));
-        Engine.Frames(1);
-        Fire.SendMessage("cambiazoom");
-        Engine.Frames(10);
-        Fire.SendMessage("start_dispara");
-        Fire.SendMessage("stop_dispara");
-        Engine.Frames(40);
-        Fire.SendMessage("cambiazoom");
-        Engine.Frames(10);
-    }
-
-    static double Delta(double from, double to) => ((to - from) % 360 + 540) % 360 - 180;
+    static void Shoot(int person, string part) => MissionPlayTests.Shoot(person, part);
 
     // Both zombies of the tutorial shot in the head; the results count to the end.
     void WinTutorial()
