@@ -16,7 +16,7 @@ static class Program
             if (words.Length == 0) continue;
             switch (words[0])
             {
-                case "quit": return 0;
+                case "quit": Engine.End(); return 0;
                 case "frames": Engine.Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1); break;
                 case "send" when words.Length >= 3:
                     GameObject target = GameObject.Find(words[1]);
@@ -54,11 +54,14 @@ static class Program
                     DeadHunter.PUSH_GIFT = words[1];
                     DeadHunter.PUSH_active = true;
                     break;
+                case "background": Engine.Pause(true); break;   // Android sends the app away
+                case "foreground": Engine.Pause(false); break;  // and brings it back
                 case "show": Console.Write(Engine.Describe()); break;
                 case "prefs": Console.WriteLine(PlayerPrefs.Describe()); break;
-                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | joystick X Y | alert [BUTTON] | push GIFT | show | prefs | quit"); break;
+                default: Console.WriteLine("commands: frames N | send OBJECT METHOD [ARG] | key KEYCODE | swipe DIRECTION | drag X Y DX DY | touch X Y | joystick X Y | alert [BUTTON] | push GIFT | background | foreground | show | prefs | quit"); break;
             }
         }
+        Engine.End();
         return 0;
     }
 }

@@ -114,4 +114,14 @@ public class MainMenuTests : PlayerTest
         Assert.Equal(330f, girl.eulerAngles.y, 1);
         Assert.NotEqual(0f, girl.Find("Model").localEulerAngles.y);
     }
+
+    [Fact]
+    public void GoingToTheBackgroundSchedulesTheDailyReminderAndSavesThePlayTime()
+    {
+        PlayMain();
+        Engine.Frames(100);
+        Engine.Pause(true);
+        Assert.Contains("NOTIFICATION DAILY:", log.ToString());
+        Assert.True(PlayerPrefs.GetInt("timeplayed") >= 3);
+    }
 }

@@ -41,6 +41,25 @@ namespace UnityEngine
 
         public static void Frames(int count) { for (int i = 0; i < count && !quit; i++) Frame(); }
 
+        /// <summary>Android sends the app to the background (true) or brings it back (false): every
+        /// active behaviour hears OnApplicationPause, then a frame runs.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnApplicationPause", paused);
+            Frame();
+        }
+
+        /// <summary>The app closes: OnApplicationQuit to every active behaviour, then the live objects are
+        /// disabled and destroyed (OnDisable, OnDestroy), as Unity does.</summary>
+        public static void End()
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit", null);
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            quit = true;
+        }
+
         public static void Frame()
         {
             SceneManager.LoadPending();
