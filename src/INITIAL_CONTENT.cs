@@ -38,7 +38,8 @@ public static class INITIAL_CONTENT
 	public const int GIFT_M16 = 0;
 
 	// Sistema de recompensa diaria: la clave de PlayerPrefs del sistema usado guarda REWARD_SYSTEM
-	public static readonly string[] REWARD_SYSTEMS = { "dailyreward", "ticketsdaily" };
-	public const int REWARD_SYSTEM_USED = 1;
+	// (Rewards: racha de cinco dias, generador de monedas, racha del explorador)
+	public static readonly string[] REWARD_SYSTEMS = { "nuevoRewards", "newnewRewards", "newRewardExplorer" };
+	public const int REWARD_SYSTEM_USED = 2;
 	public const int REWARD_SYSTEM = 1;
 }

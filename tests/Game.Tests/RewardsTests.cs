@@ -18,6 +18,13 @@ public class RewardsTests : PlayerTest
         Assert.Equal("main", Scene);
     }
 
+    // A save from before the explorer's streak: the first run's reward system gives way to another.
+    static void UseRewardSystem(string key)
+    {
+        PlayerPrefs.DeleteKey("newRewardExplorer");
+        if (key != null) PlayerPrefs.SetInt(key, 1);
+    }
+
     // The game closes (the explorer notes when he was last seen) and some seconds pass before the next visit.
     void Later(int seconds)
     {
@@ -40,6 +47,7 @@ public class RewardsTests : PlayerTest
     public void ANewDayOpensTheDailyRewardWhichPaysTheDaysPrizeAndTheSameDayOpensNothing()
     {
         FirstRunThenDaysPass(2);   // day 1 missed: the prize is day 2's, 750 coins
+        UseRewardSystem(null);
         Visit();
         int money = Saved("money");
         Assert.Equal("750", Text("value0"));
@@ -61,7 +69,6 @@ public class RewardsTests : PlayerTest
     public void TheStreakGrowsOnlyOnTheNextDay(int daysSinceLastVisit, bool panel, int streak)
     {
         FirstRunThenDaysPass(5);
-        PlayerPrefs.SetInt("newRewardExplorer", 1);
         PlayerPrefs.SetInt("firstdayloggedv2", 2);
         PlayerPrefs.SetInt("nlastdayloggedv2", 5 - daysSinceLastVisit);
         Visit();
@@ -74,7 +81,7 @@ public class RewardsTests : PlayerTest
     public void TheFiveDayStreakPaysItsDayOnClosing()
     {
         FirstRunThenDaysPass(1);
-        PlayerPrefs.SetInt("nuevoRewards", 1);
+        UseRewardSystem("nuevoRewards");
         Visit();
         int money = Saved("money"), spankys = Saved("spankys");
         Assert.Equal("3", Text("daysleft_text"));
@@ -90,7 +97,7 @@ public class RewardsTests : PlayerTest
     public void DayFourOfAStreakUnlocksWeapon5(string rewardSystem, string panel)
     {
         FirstRunThenDaysPass(4);
-        PlayerPrefs.SetInt(rewardSystem, 1);
+        UseRewardSystem(rewardSystem);
         PlayerPrefs.SetInt("dayslogged", 3);
         PlayerPrefs.SetInt("nlastdayloggedv2", 3);
         Visit();
@@ -106,13 +113,16 @@ public class RewardsTests : PlayerTest
     {
         FirstRunThenDaysPass(0);
         Visit();
+        Send("ui_explorer", "OpenMainWindow");
         Send("ui_explorer", "empezar_a_explorar");
         Assert.NotNull(GameObject.Find("btn_regresar"));
         Later(600);
+        Send("ui_explorer", "OpenMainWindow");
         Assert.Contains("0:10:", Text("maintitle_text"));
         Assert.True(File.ReadAllLines(Path.Combine(persistent, "explorer1.txt")).Length >= 60);
         Send("ui_explorer", "regresar");
         Later(100);   // home takes an eighth of the time out
+        Send("ui_explorer", "OpenMainWindow");
         Assert.NotNull(GameObject.Find("btn_recoger"));
         int money = Saved("money"), coins = PlayerPrefs.GetInt("boy_coins1");
         Assert.True(coins > 0);
@@ -123,18 +133,49 @@ public class RewardsTests : PlayerTest
     }
 
     [Fact]
+    public void AFirstRunsNextDayOpensTheExplorersStreakWhoseSecondDayUnlocksExplorer2()
+    {
+        FirstRunThenDaysPass(1);
+        Visit();
+        int spankys = Saved("spankys");
+        Send("ui_ticketsdailyExplorer(Clone)", "cerrar");
+        Assert.Equal(spankys + 3, Saved("spankys"));
+        EncryptedPlayerPrefs.SetInt("install_date", EncryptedPlayerPrefs.GetInt("install_date") - 86400);
+        Visit();
+        Assert.Equal(2, DeadHunter.dayslogged);
+        Send("ui_ticketsdailyExplorer(Clone)", "cerrar");
+        Assert.Equal(1, PlayerPrefs.GetInt("ExplorerAvailable2"));
+    }
+
+    [Fact]
+    public void ClosingTheExplorersWindowLeavesNoneOfItsPartsShown()
+    {
+        FirstRunThenDaysPass(0);
+        Visit();
+        Send("ui_explorer", "OpenMainWindow");
+        Assert.NotNull(GameObject.Find("btn_explorar"));
+        Send("ui_explorer", "close");
+        foreach (string part in new[] { "maintitle_text", "descriptionexploration_text", "btn_close", "btn_explorar", "btn_right", "barralife_text" })
+            Assert.Null(GameObject.Find(part));
+        Assert.NotNull(GameObject.Find("obj_banner"));
+    }
+
+    [Fact]
     public void APendingPushGiftIsPaidOnce()
     {
         FirstRunThenDaysPass(0);
-        DeadHunter.PUSH_GIFT = "5000coins";   // as a push brings it
+        DeadHunter.PUSH_GIFT = "10gold";   // as a push brings it
         DeadHunter.PUSH_active = true;
         Visit();
-        int money = Saved("money");
+        Assert.NotNull(GameObject.Find("gold_icon"));
+        Assert.Null(GameObject.Find("premio_type3"));   // the M16's and the Firestorm's panels
+        Assert.Null(GameObject.Find("premio_type4"));
+        int gold = Saved("gold");
         Send("ui_appoxee_reward(Clone)", "close");
-        Assert.Equal(money + 5000, Saved("money"));
+        Assert.Equal(gold + 10, Saved("gold"));
         Visit();
         Assert.Null(GameObject.Find("ui_appoxee_reward(Clone)"));
-        Assert.Equal(money + 5000, Saved("money"));
+        Assert.Equal(gold + 10, Saved("gold"));
     }
 
     // The panel as options opens it in a developer build.
@@ -167,6 +208,7 @@ public class RewardsTests : PlayerTest
         OpenDeveloperPanel();
         Send("ui_developerUI(Clone)", "add10minutes_explorer");
         Engine.Frames(15);
+        Send("ui_explorer", "OpenMainWindow");
         Assert.Contains("0:10:", Text("maintitle_text"));
     }
 }
