@@ -27,6 +27,22 @@ public class EditorTests : PlayerTest
         Engine.Frames(4);
     }
 
+    // A touch where the screen shows the spawn: a drag first brings the camera over it when it is off screen.
+    static void TouchOnScreen(int spawn)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(Spawn(spawn));
+        if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height)
+        {
+            Vector3 d = (Camera.main.transform.position - Spawn(spawn)) / Object.FindObjectOfType<CameraTouchActions>().pan_speed;
+            FingerGestures.Drag(new Vector2(640, 360), new Vector2(d.x, d.z));
+            p = Camera.main.WorldToScreenPoint(Spawn(spawn));
+        }
+        Assert.InRange(p.x, 0, Screen.width);
+        Assert.InRange(p.y, 0, Screen.height);
+        FingerGestures.Touch(p);
+        Engine.Frames(4);
+    }
+
     static void Place(string line, params int[] points)
     {
         Send("MODE_EDITOR", line);
@@ -59,6 +75,26 @@ public class EditorTests : PlayerTest
         Send("btn_next", "SimulateClick");
         Assert.NotNull(Find("TUTORIAL_EDITOR(Clone)/step1"));
         Assert.NotNull(Find("btn_newhuman"));
+        Assert.Equal(1, PlayerPrefs.GetInt("hidetutEditor"));
+    }
+
+    [Fact]
+    public void TheTutorialGoesThroughEveryStepWithTouchesOnScreenToItsEnd()
+    {
+        CreateLevel();
+        Send("btn_next", "SimulateClick");
+        Send("btn_newhuman", "SimulateClick");
+        TouchOnScreen(106);
+        Send("btn_savezombie", "SimulateClick");
+        Send("btn_newzombie", "SimulateClick");
+        Engine.Frames(90);   // the camera flies to where step 5 points
+        foreach (int spawn in new[] { 219, 26, 106 }) TouchOnScreen(spawn);
+        Send("btn_savezombie", "SimulateClick");
+        Send("btn_tutorial_10", "SimulateClick");
+        Send("btn_tutorial_11", "SimulateClick");
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Null(Find("TUTORIAL_EDITOR(Clone)/step10"));
+        Assert.All(Object.FindObjectOfType<ModeEditorLocal>().spawn_container.GetComponentsInChildren<Collider>(), c => Assert.True(c.enabled));
         Assert.Equal(1, PlayerPrefs.GetInt("hidetutEditor"));
     }
 

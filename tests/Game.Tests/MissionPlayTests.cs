@@ -9,16 +9,17 @@ public class MissionPlayTests : PlayerTest
 
     // A mission as mission select starts it (MissionControl.play): the room, with LoadMission on the
     // region, type and number chosen; then the briefing's start button.
-    void PlayMission(int type)
+    void PlayMission(int type, int number = 1)
     {
         SaveMissions.checkpath();
         SaveMissions.copyResourcesToDocuments();
         LoadMission.mission_map = 1;
         LoadMission.last_type_mission_selected = type;
-        LoadMission.last_mission_1_unblocked = LoadMission.last_mission_2_unblocked = 1;
+        LoadMission.last_mission_1_unblocked = number;
+        LoadMission.last_mission_2_unblocked = 1;
         Play("room", 30);
         GameObject.Find("CameraGUIinicial(Clone)").SendMessage("startGame");
-        Engine.Frames(type == 1 ? 20 : 150);
+        Engine.Frames(type == 1 && number == 1 ? 20 : 150);
         Assert.Equal(DeadHunter.STATUS_GAME_PLAYING, DeadHunter.status_game);
     }
 
@@ -65,6 +66,14 @@ public class MissionPlayTests : PlayerTest
         Assert.Equal(DeadHunter.STATUS_GAME_PLAYING, DeadHunter.status_game);
         DeadHunter.MODE_CUTSCENE = false;
         DeadHunter.tutorial_status = 99;
+    }
+
+    [Fact]
+    public void Mission112ShowsItsOwnTutorialStep()
+    {
+        DeadHunter.tutorial_status = 1;   // as the first run saves it
+        PlayMission(1, 2);
+        Assert.NotNull(GameObject.Find("MODE_TUTORIAL/game22/1"));
     }
 
     [Fact]

@@ -55,6 +55,14 @@ public class ResultsTests : PlayerTest
     }
 
     [Fact]
+    public void TheResultsShowTheMissionsDescriptionInThePlayersLanguage()
+    {
+        Application.systemLanguage = SystemLanguage.Spanish;   // the first run takes the system's
+        FailTutorial();
+        Assert.Equal("Mata a los zombis antes de que muerdan a alguien", Text("UIFinalGame/description_mission_text"));
+    }
+
+    [Fact]
     public void GoToMainMenuShowsMainWithTheNewMoney()
     {
         WinTutorial();
