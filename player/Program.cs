@@ -18,6 +18,9 @@ static class Program
             {
                 case "quit": Engine.End(); return 0;
                 case "frames": Engine.Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1); break;
+                case "send" when words.Length >= 3 && (words[2] == "payHandlerSuccess" || words[2] == "payOrderHandlerSuccess"):
+                    Console.WriteLine(words[2] + " refused: payments come only from the billing host (the Android activity), which is absent");
+                    break;
                 case "send" when words.Length >= 3:
                     GameObject target = GameObject.Find(words[1]);
                     if (target == null) Console.WriteLine("no active object " + words[1]);

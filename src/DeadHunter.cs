@@ -29,7 +29,7 @@ public static class DeadHunter
 	public static int maxFramesPerSecond = 30;
 
 	//MODOS DE JUEGO
-	public static bool MODE_DEVELOPER = false;
+	public const bool MODE_DEVELOPER = false;			// a build setting: only a build changes it, no server setting
 	public static bool MODE_TRAILER = false;
 	public static bool MODE_SCENEPREVIEW = false;
 	public static int SCENEPREVIEW = 1;					// region shown by MODE_SCENEPREVIEW

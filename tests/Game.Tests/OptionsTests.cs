@@ -31,6 +31,15 @@ public class OptionsTests : PlayerTest
     }
 
     [Fact]
+    public void KeptServerSettingsApplyButCannotOpenTheDeveloperPanel()
+    {
+        PlayMain(() => System.IO.File.WriteAllText(System.IO.Path.Combine(persistent, "serverdata.txt"), "MODE_DEVELOPER=true\nheart_every_minutes=4\n"));
+        OpenOptions();
+        Assert.Equal(4, DeadHunter.heart_every_minutes);
+        Assert.Null(GameObject.Find("ui_developerUI(Clone)"));
+    }
+
+    [Fact]
     public void InvertingTheAxesIsSavedAndReadOnTheNextLoadOfMain()
     {
         PlayMain();

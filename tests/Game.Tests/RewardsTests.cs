@@ -178,13 +178,11 @@ public class RewardsTests : PlayerTest
         Assert.Equal(gold + 10, Saved("gold"));
     }
 
-    // The panel as options opens it in a developer build.
+    // The panel as options opens it in a developer build (DeadHunter.MODE_DEVELOPER, a constant off here).
     void OpenDeveloperPanel()
     {
-        bool developer = DeadHunter.MODE_DEVELOPER;
-        DeadHunter.MODE_DEVELOPER = true;
-        try { Object.Instantiate(Resources.Load("Prefabs/ui_developerUI")); Engine.Frames(1); }
-        finally { DeadHunter.MODE_DEVELOPER = developer; }
+        Object.Instantiate(Resources.Load("Prefabs/ui_developerUI"));
+        Engine.Frames(1);
     }
 
     [Fact]

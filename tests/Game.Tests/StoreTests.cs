@@ -90,6 +90,17 @@ public class StoreTests : PlayerTest
     }
 
     [Fact]
+    public void ThePlayersSendCannotPayAPack()
+    {
+        Play("intro0", 45);   // a first run; the player's run below is a later one
+        int gold = Gold;
+        Console.SetIn(new System.IO.StringReader("frames 45\nsend AdsManager payHandlerSuccess 4\nsend AdsManager payOrderHandlerSuccess 4\nquit\n"));
+        System.Reflection.Assembly.Load("Player").EntryPoint.Invoke(null, new object[] { new string[0] });
+        Assert.Equal(gold, Gold);
+        Assert.Contains("payOrderHandlerSuccess refused: payments come only from the billing host", log.ToString());
+    }
+
+    [Fact]
     public void CloseStoreClosesTheStore()
     {
         PlayMain();
