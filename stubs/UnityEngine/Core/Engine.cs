@@ -45,8 +45,7 @@ namespace UnityEngine
         /// active behaviour hears OnApplicationPause, then a frame runs.</summary>
         public static void Pause(bool paused)
         {
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnApplicationPause", paused);
+            SendToActive("OnApplicationPause", paused);
             Frame();
         }
 
@@ -54,10 +53,15 @@ namespace UnityEngine
         /// disabled and destroyed (OnDisable, OnDestroy), as Unity does.</summary>
         public static void End()
         {
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnApplicationQuit", null);
+            SendToActive("OnApplicationQuit", null);
             foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             quit = true;
+        }
+
+        static void SendToActive(string message, object arg)
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (mb.awoken && mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, message, arg);
         }
 
         public static void Frame()
