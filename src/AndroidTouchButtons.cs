@@ -76,14 +76,14 @@ public class AndroidTouchButtons : MonoBehaviour {
 
 		if (Application.platform == RuntimePlatform.Android) {
 
-			if(Input.GetKey(KeyCode.Escape)){
+			if(Input.GetKeyDown(KeyCode.Escape)){
 
 				question_kill=false;
-				// Called on every frame the key is held, so the 0.25 s reset keeps coming due.
-				// Holding Back repeats the action about four times a second rather than once.
+				// Called once per press, on the frame the key goes down, so holding Back runs
+				// the action only once.
 				cancel_execute ();
 
-				// Only the first frame of a press gets past this gate. Later frames return until
+				// Only the first press gets past this gate. Later presses return until
 				// the Pause coroutine clears the flag.
 				if(execute_action){
 					return;
