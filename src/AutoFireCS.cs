@@ -60,6 +60,7 @@ public class AutoFireCS: MonoBehaviour
 
 	private GameObject camcuerda;
 	private bool CamCuerda_activada = false;
+	private bool startgame5_iniciado = false;
 
 	public Renderer gui_zoom_mirilla;
 	public Renderer gui_mirilla;
@@ -645,8 +646,8 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 		else
 		{
 			// Without a rope camera the game starts immediately. The camera path below is still
-			// looked up and played, so startgame5 can run a second time through this fallback
-			// branch.
+			// looked up and played, so startgame5 is reached again later; only its first call
+			// starts play.
 			startgame5();
 		}
 		
@@ -724,10 +725,14 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 		}
 		// Final step of every intro path. It shows the weapon, releases the zombies and starts the
 		// 10 Hz look-position raycast.
-		check_tutorial();
+		if(!startgame5_iniciado)
+		{
+			startgame5_iniciado = true;
+			check_tutorial();
+			mycreatemutantes.activarZombies();
+			InvokeRepeating("detectar_look_position",1.0f, 0.1f);
+		}
 		weapon_models.SetActive(true);
-		mycreatemutantes.activarZombies();
-		InvokeRepeating("detectar_look_position",1.0f, 0.1f);
 		
 		if(LoadMission.helicopter>0 && helicopter_controller)
 			{
@@ -1854,7 +1859,9 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 					yield return new WaitForSeconds(mymisilCam.lifeTime);
 					stop_dispara();
 					action_recarga();
-					create_misil();
+					// The rocket reload clip attaches the next missile itself.
+					if(!rifle_animation.GetComponent<Animation>()["recarga_rpg"])
+						create_misil();
 					yield break;
 				}
 				
@@ -2119,7 +2126,7 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 						{
 							is_golpe_critico = false;
 							DeadHunter.CriticalHit = false;
-							zombie.activaBody(10000, 1.0f, new Vector3(Random.Range(-0.5f,0.5f), Random.Range(1.0f, 1.5f), 0)+(mytransform.forward*1.0f), rayHitInfo.transform, rayHitInfo.point, zombiePart.zone_body);
+							zombie.activaBody(10000, 1.0f, new Vector3(Random.Range(-0.5f,0.5f), Random.Range(1.0f, 1.5f), 0)+(mytransform.forward*1.0f), rayHitInfo.transform, rayHitInfo.point, zombiePart ? zombiePart.zone_body : 0);
 
 							potencia = 0.1f;
 							HackOnStart thishacker = rayHitInfo.transform.root.GetComponent<HackOnStart>();
@@ -2133,7 +2140,7 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 						}
 						else
 						{
-							zombie.activaBody(WeaponsManager.selected_actual_power,DeadHunter.multiplier_bullet_hollow*damagemultiplier,potencia*WeaponsManager.forceShoot[WeaponsManager.id_arma_selected]*mytransform.forward, rayHitInfo.transform, rayHitInfo.point, zombiePart.zone_body);
+							zombie.activaBody(WeaponsManager.selected_actual_power,DeadHunter.multiplier_bullet_hollow*damagemultiplier,potencia*WeaponsManager.forceShoot[WeaponsManager.id_arma_selected]*mytransform.forward, rayHitInfo.transform, rayHitInfo.point, zombiePart ? zombiePart.zone_body : 0);
 						}
 						
 						
@@ -3347,7 +3354,7 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 			// model replaces it.
 			yield return new WaitForSeconds(0.1f);
 			weapon_object_radar.SetActive(true);
-			if(WeaponsManager.id_arma_secundaria == WeaponsManager.id_arma_selected)
+			if(WeaponsManager.id_arma_secundaria == WeaponsManager.id_arma_selected && LoadMission.armamento_especifico == false)
 			{
 				weapon_object_secundaria.SetActive(false);	
 			}
@@ -3436,7 +3443,7 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 		activarButtonSpanky();
 		activarButtonDogs();
 		weapon_object_radar.SetActive(false);
-		if(WeaponsManager.id_arma_secundaria == WeaponsManager.id_arma_selected)
+		if(WeaponsManager.id_arma_secundaria == WeaponsManager.id_arma_selected && LoadMission.armamento_especifico == false)
 		{
 			weapon_object_secundaria.SetActive(true);	
 		}
@@ -3448,7 +3455,8 @@ Debug.Log("LoadMission.CarPathId:"+LoadMission.CarPathId);
 		btn_zoom.SetActive(true);
 		btn_recargarmanual.SetActive(true);
 		btn_panelbalas.SetActive(true);
-		btn_cambiarweapon.SetActive(true);
+		if(allow_swap_weapon == true)
+			btn_cambiarweapon.SetActive(true);
 		if(old_handanimation != string.Empty) 
 			hand_animator.Play(old_handanimation);
 		
