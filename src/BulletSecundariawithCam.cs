@@ -114,6 +114,11 @@ public class BulletSecundariawithCam : MonoBehaviour {
 		Debug.Log("destruyebala");
 		trails_sharedMaterial.color = new Color(1f,1f,1f, 1f);
 		Time.timeScale = 1f;
+		foreach (var trail in trails)
+			{
+				Destroy(trail);
+			}
+		Destroy(gameObject);
 	}
 
 
