@@ -176,6 +176,7 @@ public class CheckUpgradeWeapons : MonoBehaviour {
 		weapon_id_sms = idweapon;
 		// Showing the popup raises the shared UI-open flag, and closing the popup clears it again.
 		uibtn.SetActive(true);
+		ui_open = true;
 
         icon_power.SetActive(false);
         icon_estabilidad.SetActive(false);

@@ -189,4 +189,22 @@ public class ShopTests : PlayerTest
         Assert.False(check.uibtn.activeSelf);
         Assert.Equal(2, Upgrades.ui_bar_zoom.valor);
     }
+
+    [Fact]
+    public void TwoDueUpgradesShowTheirPopupsOneAfterTheOther()
+    {
+        Play("intro0", 45);
+        foreach (string stat in new[] { "zoom", "power" })
+        {
+            SaveLoadData.saveInt("future_weapon_0_" + stat + "_timestamp", (int)Now - 5);
+            SaveLoadData.saveInt("future_weapon_0_" + stat + "_futurestatus", 1);
+        }
+        SceneManager.LoadScene("improveweapon");
+        Engine.Frames(40);   // the check runs every second
+        Assert.Equal(1, Saved("status_weapon_0_zoom") + Saved("status_weapon_0_power"));   // one done (1), one waiting (0)
+        Send("CheckUpgradeWeapons", "aceptar_mejora");
+        Engine.Frames(40);
+        Assert.Equal(1, Saved("status_weapon_0_power"));
+        Assert.Equal(1, Saved("status_weapon_0_zoom"));
+    }
 }
