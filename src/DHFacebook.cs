@@ -599,6 +599,10 @@ public class DHFacebook : MonoBehaviour {
         Debug.Log("OnEventFacebookGraphRequestSucceeded");
     }
     void dialogCompletedEvent(FBResult result){
+		if(result == null || result.Error != null || string.IsNullOrEmpty(result.Text) || result.Text.Contains("cancelled")){
+			myfbstate = FACEBOOK_STATE.NONE;
+			return;
+		}
 		// The state is reset before the action runs, so a single dialog result triggers at most
 		// one of the two branches.
 		if(myfbstate == FACEBOOK_STATE.SENDLIFE){
