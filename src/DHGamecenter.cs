@@ -250,7 +250,7 @@ public class DHGamecenter : MonoBehaviour {
             score = 0;
         }
 
-        PlayGameServices.submitScore("YOUR_LEADERBOARD_ID", score);
+        PlayGameServices.submitScore(leaderboard_id, score);
         
         Debug.Log("report Score: " + score + " to GOOGLE PLAY");
         

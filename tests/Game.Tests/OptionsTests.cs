@@ -149,7 +149,7 @@ public class OptionsTests : PlayerTest
         Send("WeaponShopControl", "atras");
         Engine.Frames(5);
         Assert.Equal("main", Scene);
-        Assert.Equal(512, PlayGameServices.scores["YOUR_LEADERBOARD_ID"]);
+        Assert.Equal(512, PlayGameServices.scores["com.peltara.zhunter.leaderboard.totalzombies"]);
         Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_5" }, PlayGameServices.achievements);
     }
 
@@ -176,6 +176,6 @@ public class OptionsTests : PlayerTest
         Send("MenuControl", "load_shop_scene");
         Send("WeaponShopControl", "atras");
         Engine.Frames(5);
-        Assert.Equal(0, PlayGameServices.scores["YOUR_LEADERBOARD_ID"]);
+        Assert.Equal(0, PlayGameServices.scores["com.peltara.zhunter.leaderboard.totalzombies"]);
     }
 }
