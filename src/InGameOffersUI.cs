@@ -267,6 +267,15 @@ public class InGameOffersUI : NewsPanelUI {
 			Manager.CurrentOffer.transform.localRotation = Quaternion.identity;
 			Manager.CurrentOffer.transform.localScale = Vector3.one;
 
+            if (noOffersTextRenderer)
+            {
+                noOffersTextRenderer.enabled = false;
+            }
+            else if (NoOffersPanel)
+            {
+                NoOffersPanel.SetActive(false);
+            }
+
             gameObject.SetActive(true);
             notifyStateChange();
         }
@@ -297,7 +306,7 @@ public class InGameOffersUI : NewsPanelUI {
             StopCoroutine("hide");
             // While the no-ads card is showing, the offer stays inactive and the flip-back
             // restores it.
-            if (Manager.CurrentOffer && NoAdsOffer && !NoAdsOffer.activeSelf)
+            if (Manager.CurrentOffer && (!NoAdsOffer || !NoAdsOffer.activeSelf))
             {
                 OfferUIPanel panel = Manager.CurrentOffer.GetComponent<OfferUIPanel>();
                 if (panel)
@@ -314,7 +323,7 @@ public class InGameOffersUI : NewsPanelUI {
     {
         if (Manager)
         {
-            StartCoroutine(hide());
+            StartCoroutine("hide");
         }
         isPanelVisible = false;
     }
