@@ -729,8 +729,8 @@ public class MissionControl : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Region 5 and others are not in the switch, so show_note_unlocked keeps its previous value
-	/// and that note is opened.
+	/// Regions not in the switch leave show_note_unlocked at its previous value, so that note is
+	/// opened.
 	/// </summary>
 	void show_note_1(){
 		
@@ -746,6 +746,9 @@ public class MissionControl : MonoBehaviour
 			break;
 		case 4: 
 			DeadHunter.show_note_unlocked = 9; 
+			break;
+		case 5: 
+			DeadHunter.show_note_unlocked = 13; 
 			break;
 		}
 		
@@ -767,6 +770,9 @@ public class MissionControl : MonoBehaviour
 		case 4: 
 			DeadHunter.show_note_unlocked = 10; 
 			break;
+		case 5: 
+			DeadHunter.show_note_unlocked = 14; 
+			break;
 		}
 			
 		DeadHunter.is_ui_window_opened = true;
@@ -787,6 +793,9 @@ public class MissionControl : MonoBehaviour
 		case 4: 
 			DeadHunter.show_note_unlocked = 11; 
 			break;
+		case 5: 
+			DeadHunter.show_note_unlocked = 15; 
+			break;
 		}
 		DeadHunter.is_ui_window_opened = true;
 		GameObject notes_item = Instantiate(Resources.Load("Prefabs/notes")) as GameObject;
@@ -805,6 +814,9 @@ public class MissionControl : MonoBehaviour
 			break;
 		case 4: 
 			DeadHunter.show_note_unlocked = 12; 
+			break;
+		case 5: 
+			DeadHunter.show_note_unlocked = 16; 
 			break;
 		}
 		DeadHunter.is_ui_window_opened = true;

@@ -82,6 +82,15 @@ public class MissionSelectTests : PlayerTest
     }
 
     [Fact]
+    public void RegionFivesNoteButtonsOpenItsOwnNotes()
+    {
+        Missions(("last_map_selected", 5));
+        Send("show_note_4");
+        string note = File.ReadAllText(Path.Combine(Application.dataPath, "Resources/notes/note16_en.txt")).Trim();
+        Assert.Equal(note, Text("notes(Clone)/note_text"));
+    }
+
+    [Fact]
     public void PlaySpendsAHeartAndLoadsTheMissionBehindTheLoadingScreen()
     {
         Missions();
