@@ -1087,6 +1087,7 @@ public class ModeEditor : MonoBehaviour
 	/// otherwise appends a new entry to every parallel list.
 	/// </summary>
 	void save_character_line () {
+		if (points_selected.Count == 0) return;
 		this.creating_new_zombie_state = false;
 		this.status = type_status.guardando_zombie;
 
@@ -1152,8 +1153,8 @@ public class ModeEditor : MonoBehaviour
 
 			// counter now equals uniqueID_selected, keeping the next new id one above it.
 			counter++;
-			// A save with no points adds the id to uniqueIDs but to no other list, leaving the
-			// lists unequal in length.
+			// Always true here, since a save with no points returns before any list is
+			// changed.
 			if (points_selected.Count > 0) {
 				initialpositionsID.Add (points_selected [0]); // punto inicial
 				if (points_selected.Count > 1) {
@@ -1297,8 +1298,8 @@ public class ModeEditor : MonoBehaviour
 	/// here, restores box colours and resets every selected value to its default.
 	/// </summary>
 	void clean_temp () {
-		if (zombie_character_selected != null) Destroy (this.zombie_character_selected);
-		if (lineRendererSelected != null) Destroy (this.lineRendererSelected.gameObject);
+		if (zombie_character_selected != null && !character_saved.Contains (this.zombie_character_selected)) Destroy (this.zombie_character_selected);
+		if (lineRendererSelected != null && !lineRenderersFinal.Contains (this.lineRendererSelected.gameObject)) Destroy (this.lineRendererSelected.gameObject);
 
 		if (box_points_selected.Count > 0) {
 			foreach (GameObject box_points in this.box_points_selected) {
@@ -1624,6 +1625,7 @@ public class ModeEditor : MonoBehaviour
 		case 4:case 5:case 6:
 		case 10:
 		case 11:
+		case 12:
 
 			zombie_character_selected = Instantiate (Resources.Load ("Prefabs/character01v2"), box_points_selected [0].transform.position , rotationval) as GameObject;
 			break;
@@ -1753,8 +1755,8 @@ public class ModeEditor : MonoBehaviour
 	/// <summary>
 	/// Loads a saved character into the selection so it can be edited; saving it again replaces its
 	/// slot by the same uniqueID. clean_temp runs first so a previous edit is discarded. The stored
-	/// line and character object are now owned by the selection, so a later clean_temp destroys
-	/// them unless the character is saved first.
+	/// line and character object are shared with the selection; clean_temp leaves objects still
+	/// held in the stored lists.
 	/// </summary>
 	public void select_character (int unique_idlist, bool iszombielist) {
 		clean_temp ();
@@ -1763,20 +1765,19 @@ public class ModeEditor : MonoBehaviour
 		int editing_index = this.uniqueIDs.IndexOf (unique_idlist);
 		uniqueID_selected = unique_idlist;
 		points_selected.Add (initialpositionsID [editing_index]);
-		// Each intermediate is added only when non-zero, so the index used for the box matches its
-		// position in points_selected only if earlier intermediates are also present.
+		// Each intermediate is added only when non-zero; its box is that of the point just added.
 		box_points_selected.Add(spawns [points_selected [0]].gameObject);
 		if (intermedio_points_1[editing_index] != 0) {
 			points_selected.Add (intermedio_points_1 [editing_index]);
-			box_points_selected.Add(spawns [points_selected [1]].gameObject);
+			box_points_selected.Add(spawns [points_selected [points_selected.Count-1]].gameObject);
 		}
 		if (intermedio_points_2[editing_index] != 0) {
 			points_selected.Add (intermedio_points_2 [editing_index]);
-			box_points_selected.Add(spawns [points_selected [2]].gameObject);
+			box_points_selected.Add(spawns [points_selected [points_selected.Count-1]].gameObject);
 		}
 		if (intermedio_points_3 [editing_index] != 0) {
 			points_selected.Add (intermedio_points_3 [editing_index]);
-			box_points_selected.Add (spawns [points_selected [3]].gameObject);
+			box_points_selected.Add (spawns [points_selected [points_selected.Count-1]].gameObject);
 		}
 
 		if (objetiveposition [editing_index] != 0) {

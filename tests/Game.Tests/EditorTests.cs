@@ -160,8 +160,8 @@ public class EditorTests : PlayerTest
         Assert.False(File.Exists(Local(LoadMission.localfilename)));
     }
 
-    [Fact]
-    public void TheDesignersEditorAddsAZombieLineToMission111ThroughSaveMissionsAndTestPlaysIt()
+    // The designers' editor, from mission select, with mission 1-1-1 open.
+    static void OpenMission111()
     {
         Engine.Boot("missions");
         Engine.Frames(3);
@@ -169,6 +169,12 @@ public class EditorTests : PlayerTest
         Engine.Frames(10);
         Send("mission_1_1_1.txt", "select_mission_file");
         Send("MODE_EDITOR", "open_mission_selected");
+    }
+
+    [Fact]
+    public void TheDesignersEditorAddsAZombieLineToMission111ThroughSaveMissionsAndTestPlaysIt()
+    {
+        OpenMission111();
         Place("new_zombie_line", 9, 15);
         Send("MODE_EDITOR", "create_mission_file");
         string[] lines = File.ReadAllLines(Path.Combine(persistent, "scenes", "1", "1", "mission_1_1_1.txt"));
@@ -180,6 +186,18 @@ public class EditorTests : PlayerTest
         Engine.Frames(30);
         Assert.Equal("room", Scene);
         Assert.Equal(added, Find("person3").transform.position);
+    }
+
+    // Back while a saved character is selected discards only the edit: the character stays placed.
+    [Fact]
+    public void TheDesignersEditorKeepsACharacterWhoseEditBackDiscards()
+    {
+        OpenMission111();
+        ModeEditor editor = Object.FindObjectOfType<ModeEditor>();
+        Send("ui_character_created_template(Clone)", "SimulateClick");
+        Send("MODE_EDITOR", "back");
+        Assert.All(editor.character_saved, c => Assert.True(c));
+        Assert.All(editor.lineRenderersFinal, l => Assert.True(l));
     }
 
 }
