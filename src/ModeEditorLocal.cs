@@ -2421,17 +2421,17 @@ public class ModeEditorLocal : MonoBehaviour
         if (intermedio_points_1[indexf] != 0)
         {
             points_selected.Add(intermedio_points_1[indexf]);
-            box_points_selected.Add(spawns[points_selected[1]].gameObject);
+            box_points_selected.Add(spawns[points_selected[points_selected.Count - 1]].gameObject);
         }
         if (intermedio_points_2[indexf] != 0)
         {
             points_selected.Add(intermedio_points_2[indexf]);
-            box_points_selected.Add(spawns[points_selected[2]].gameObject);
+            box_points_selected.Add(spawns[points_selected[points_selected.Count - 1]].gameObject);
         }
         if (intermedio_points_3[indexf] != 0)
         {
             points_selected.Add(intermedio_points_3[indexf]);
-            box_points_selected.Add(spawns[points_selected[3]].gameObject);
+            box_points_selected.Add(spawns[points_selected[points_selected.Count - 1]].gameObject);
         }
 
         if (objetiveposition[indexf] != 0)
