@@ -131,7 +131,6 @@ public class NewsUI : MonoBehaviour
         }
         if (loader)
         {
-            loadNews();
             if (scrollArea)
             {
                 scrollArea.Value = 0;
@@ -151,6 +150,7 @@ public class NewsUI : MonoBehaviour
                 contentInitialPos = contentTransform.position;
                 currentPanelPos = panels[0].transform.position;
             }
+            loadNews();
             selectCurrent();
         }
         else
@@ -378,11 +378,14 @@ public class NewsUI : MonoBehaviour
             {
                 NoNewsPanel.SetActive(true);
                 // Now we need to translate it to its position
-                Vector3 panel_localcoord = NoNewsPanel.transform.localPosition;
-                Vector3 ourcontent_localvector = contentTransform.InverseTransformPoint(currentPanelPos);
-                Vector3 transform_offset = ourcontent_localvector - panel_localcoord;
-                Vector3 finalvector = contentTransform.TransformPoint(transform_offset);
-                updateContentPosition(finalvector);
+                if (contentTransform)
+                {
+                    Vector3 panel_localcoord = NoNewsPanel.transform.localPosition;
+                    Vector3 ourcontent_localvector = contentTransform.InverseTransformPoint(currentPanelPos);
+                    Vector3 transform_offset = ourcontent_localvector - panel_localcoord;
+                    Vector3 finalvector = contentTransform.TransformPoint(transform_offset);
+                    updateContentPosition(finalvector);
+                }
             }
         }
         else
@@ -422,10 +425,7 @@ public class NewsUI : MonoBehaviour
                     unselectCurrent();
                 }
                 currentNewsIdx = lowestIdx;
-                Vector3 panel_localcoord = panels[currentNewsIdx].transform.localPosition;
-                Vector3 ourcontent_localvector = contentTransform.InverseTransformPoint(currentPanelPos);
-                Vector3 transform_offset = ourcontent_localvector - panel_localcoord;
-                Vector3 finalvector = contentTransform.TransformPoint(transform_offset);
+                Vector3 finalvector = calculateFinalPos(currentNewsIdx);
                 updateContentPosition(finalvector);
                 selectCurrent();
                 StartCoroutine(showNewsForTime(newsTimeSeconds));
