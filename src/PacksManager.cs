@@ -42,7 +42,7 @@ public class PacksManager : MonoBehaviour {
         if (packs.Count == 0)
         {
             // The starter pack object belongs to StarterPackUI and is never destroyed here.
-            if (currentOffer && currentOffer != StarterPackUI.gameObject)
+            if (currentOffer && currentOffer != StarterPackUI.starter_obj)
             {
                 Destroy(currentOffer);
                 currentOffer = null;
@@ -60,7 +60,7 @@ public class PacksManager : MonoBehaviour {
                     // never points at a destroyed object.
                     GameObject oldOffer = currentOffer;
                     currentOffer = IAPManager.InstantiatePanelPrefab(packs[i]);
-                    if (oldOffer && oldOffer != StarterPackUI.gameObject)
+                    if (oldOffer && oldOffer != StarterPackUI.starter_obj)
                     {
                         Destroy(oldOffer);
                     }
