@@ -1073,19 +1073,20 @@ public class PersonControl2 : MonoBehaviour {
 					float timeinvoke=(start_to_up+start_to_walk)-(timeStartSpanky-timeStartScript);
 					Debug.Log(transform.name+" empezara a andar en:"+timeinvoke);
 					Invoke("starttowalk",timeinvoke);
-					
-					if(!start_to_up_done && !ishuman){
-						// Same rule for standing up: start_to_up minus the time already spent, so
-						// with up 2 and slow motion 1.5 s in, the zombie rises 0.5 s after slow
-						// motion ends.
-						float timeinvokeupzombie=(start_to_up)-(timeStartSpanky-timeStartScript);
-						Invoke("upzombie_action",timeinvokeupzombie);
-						Debug.Log(transform.name+" empezara a levantarse en:"+timeinvokeupzombie);
-					}
-					
-					timeStartSpanky=0;
-					timeStartwalkWhenSpanky=0;
 				}
+					
+				if(!start_to_up_done && !ishuman){
+					CancelInvoke("upzombie_action");
+					// Same rule for standing up: start_to_up minus the time already spent, so
+					// with up 2 and slow motion 1.5 s in, the zombie rises 0.5 s after slow
+					// motion ends.
+					float timeinvokeupzombie=(start_to_up)-(timeStartSpanky-timeStartScript);
+					Invoke("upzombie_action",timeinvokeupzombie);
+					Debug.Log(transform.name+" empezara a levantarse en:"+timeinvokeupzombie);
+				}
+					
+				timeStartSpanky=0;
+				timeStartwalkWhenSpanky=0;
 			}
 				
 			multiplier_speed_transform=1;
@@ -1105,7 +1106,7 @@ public class PersonControl2 : MonoBehaviour {
 		if(anim){
 			
 			//checks if they are start to walk or are start to up zombies
-			if(!start_to_walk_done){
+			if(!start_to_walk_done || !start_to_up_done){
 				timeStartFreezeAnimation=Time.time;
 			}
 			
