@@ -86,13 +86,14 @@ public class Rewards
 				int actualday = DeadHunter.actualday;
 				Debug.Log ("0 HOY ES EL DIA: " + actualday + " Y EL PRIMER DIA QUE ME LOGUEE ES: " + PlayerPrefs.GetInt ("firstdaylogged", 0) + "   DIAS LOGUEADO CONSECUTIVAMENTE: " + DeadHunter.dayslogged);
 				int dif_dias = actualday - PlayerPrefs.GetInt ("nlastdaylogged", 0);
-				// Unlike the explorer branch, a gap above one moves only "firstdaylogged", so
-				// "nlastdaylogged" keeps the old day and later gaps stay above one.
+				// As in the explorer branch, a gap above one restarts the streak at today by
+				// moving both "firstdaylogged" and "nlastdaylogged".
 				if (dif_dias == 1) {
 					PlayerPrefs.SetInt ("nlastdaylogged", actualday);
 				} else {
 					if (dif_dias > 1) {
 						PlayerPrefs.SetInt ("firstdaylogged", actualday);
+						PlayerPrefs.SetInt ("nlastdaylogged", actualday);
 					}
 				}
 				DeadHunter.dayslogged = actualday - PlayerPrefs.GetInt ("firstdaylogged", 0);

@@ -77,6 +77,22 @@ public class RewardsTests : PlayerTest
         Assert.Equal(5, PlayerPrefs.GetInt("nlastdayloggedv2"));
     }
 
+    // The bonus round's streak (newnewRewards): a missed day starts it again from today, and the next
+    // day extends it.
+    [Fact]
+    public void TheBonusRoundsStreakRestartsAfterAMissedDayThenGrows()
+    {
+        FirstRunThenDaysPass(5);
+        UseRewardSystem("newnewRewards");
+        PlayerPrefs.SetInt("firstdaylogged", 1);
+        PlayerPrefs.SetInt("nlastdaylogged", 2);
+        Visit();
+        Assert.Equal(0, DeadHunter.dayslogged);
+        EncryptedPlayerPrefs.SetInt("install_date", EncryptedPlayerPrefs.GetInt("install_date") - 86400);
+        Visit();
+        Assert.Equal(1, DeadHunter.dayslogged);
+    }
+
     [Fact]
     public void TheFiveDayStreakPaysItsDayOnClosing()
     {
