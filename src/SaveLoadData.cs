@@ -223,9 +223,14 @@ public class SaveLoadData : MonoBehaviour {
 
             if (data.Length > 0)
             {
-                Datos = new Dictionary<string, string>();
                 //PASAMOS EL TRATAMIENTO A UN STRING CON ENCRYPTACIÓN
                 data = Decrypt(data);
+                if (ErrorFile)
+                {
+                    streamReader.Close();
+                    return;
+                }
+                Datos = new Dictionary<string, string>();
                     
                 string[] strfrmfl = data.Split(new char[] { "=" [0] });
                 foreach (string rdstr in strfrmfl)
