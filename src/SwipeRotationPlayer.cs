@@ -56,7 +56,7 @@ public class SwipeRotationPlayer : MonoBehaviour
 		        // rotateSpeed 100, invertPitch 1 and deltaTime 0.02 lowers pitch by 10 × 100 ×
 		        // 0.02 × 0.5 = 10 degrees.
 		        pitch -= (Input.mousePosition.y - initialmouseposition.y) * rotateSpeed * invertPitch * Time.deltaTime*0.5f;
-		        yaw += (Input.mousePosition.x - initialmouseposition.x) * rotateSpeed * invertPitch * Time.deltaTime;
+		        yaw += (Input.mousePosition.x - initialmouseposition.x) * rotateSpeed * Time.deltaTime;
 		        // Pitch stays within ±80 degrees, and roll is always forced to 0.
 		        pitch = Mathf.Clamp (pitch,-80,80);
 		        player.eulerAngles = new Vector3 (pitch, yaw, 0f);
@@ -82,7 +82,7 @@ public class SwipeRotationPlayer : MonoBehaviour
 		        if (Input.GetTouch(i).phase == TouchPhase.Moved)
 		        {
 		            pitch -= Input.GetTouch(i).deltaPosition.y * rotateSpeed * invertPitch * Time.deltaTime*0.5f;
-		            yaw += Input.GetTouch(i).deltaPosition.x * rotateSpeed * invertPitch * Time.deltaTime;
+		            yaw += Input.GetTouch(i).deltaPosition.x * rotateSpeed * Time.deltaTime;
 		            pitch = Mathf.Clamp (pitch,-80,80);
 		            player.eulerAngles = new Vector3 (pitch, yaw, 0f);
 		        }
