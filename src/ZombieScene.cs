@@ -233,7 +233,7 @@ public class ZombieScene : MonoBehaviour {
 
             // The saved value of each group unlocks the first ids of that group: 2 unlocks one, 3
             // unlocks two, 4 unlocks three and 99 unlocks all four. Any other value unlocks none.
-            for (int i = 1; i < 5; i++)
+            for (int i = 1; i <= 5; i++)
             {
                 int save_day = SaveLoadData.loadInt("last_zombie_day_unblocked_"+ i, 0);
 

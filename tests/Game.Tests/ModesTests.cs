@@ -155,4 +155,16 @@ public class ModesTests : PlayerTest
         Send("ZombieScene", "button_back");
         Assert.Equal("missions", Scene);
     }
+
+    [Fact]
+    public void TheGallerysFifthGroupOpensWithItsSavedDay()
+    {
+        PlayMissions();
+        SaveLoadData.saveInt("last_zombie_day_unblocked_5", 99);   // region 5's zombie days all won: its group, 27 and 34
+        Send("MissionControl", "load_zombies_room");
+        Engine.Frames(2);
+        for (int id = 22; id <= 27; id++) Send("ZombieScene", "button_nextzombie");
+        Assert.NotNull(Find("zombie27"));
+        Assert.Null(Find("ui_blocked"));
+    }
 }
