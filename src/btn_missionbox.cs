@@ -315,7 +315,7 @@ public class btn_missionbox : MonoBehaviour {
 				zombienametext.text=ZombiesNames.NombreDelZombie(LoadMission.special_zombies_ID[number_mission-1]);
 				zombienametext.Commit();
 			}
-			else
+			else if(LoadMission.special_zombies_ID.Count>0)
 			{
 				// Mission 0 takes the first special zombie's sprite and leaves the name text
 				// untouched.
