@@ -37,11 +37,11 @@ public class setupAtsMobileVegetationShaders : MonoBehaviour
 		
 		// this values are mostly setted from script because they are the same for all the mobile scenes
 		Shader.SetGlobalColor ("_TranslucencyColor", VertexLitTranslucencyColor);
-		Shader.SetGlobalFloat ("_TranslucencyViewDependency;", 0.65f);
-		Shader.SetGlobalFloat ("_ShadowStrength;", ShadowStrength);
+		Shader.SetGlobalFloat ("_TranslucencyViewDependency", 0.65f);
+		Shader.SetGlobalFloat ("_ShadowStrength", ShadowStrength);
 		
 		// global offset scaling. Can be controlled via script to make shadow recede over time for example
-		Shader.SetGlobalFloat ("_ShadowOffsetScale;", 1.0f);
+		Shader.SetGlobalFloat ("_ShadowOffsetScale", 1.0f);
 	}
 	
 	public virtual void Update ()
