@@ -68,7 +68,7 @@ public class ticketsdaily : MonoBehaviour
 		// count to 0.
 		if (PlayerPrefs.GetInt ("nuevoDaysLogged",0) == 1)
 		{
-			if (actualday > dayslogged)
+			if (actualday > lastdaylogged)
 			{
 				
 				// For example last login on day 10 and today day 11 gives 1, so the streak grows;
