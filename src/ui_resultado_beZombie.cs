@@ -188,6 +188,8 @@ public class ui_resultado_beZombie : MonoBehaviour
 		
 		//MIRAMOS SI HAS CONSEGUIDO LA MISION O NO
 		//ganando por tiempo agotado, misión realizada, o se acabó la vida...
+		if(myzombieControl)
+		{
 		if(myzombieControl.life <= 0)
 		{
 			title_text.text = LoadLanguage.gettext("YOU DIED");
@@ -213,6 +215,8 @@ public class ui_resultado_beZombie : MonoBehaviour
 			perfect_obj.SetActive(true);
 		}
 		
+		
+		}
 		
 		if(DeadHunter.sendGA) DeadHunter.counter_playbeZombie++;
 	
