@@ -66,7 +66,7 @@ public class ui_share_level : MonoBehaviour {
 		if(myservermaprequest)
 		{
 			string myfilename = myservermaprequest.local_mapainfo_selected.path;
-			StartCoroutine(UploadLevel(myfilename));
+			StartCoroutine("UploadLevel", myfilename);
 		}
 	}
 	
