@@ -74,7 +74,7 @@ public class LevelMenuTests : PlayerTest, IDisposable
         Engine.Frames(2);
         Assert.Equal("room", Scene);
 
-        // What the editor's create_mission_file writes (the in-level editor is issue 17), then its back.
+        // What the editor's create_mission_file writes, then its back.
         ServerMaps.reset_local_lines();
         ServerMaps.local_add_line_1(code, LoadMission.localuserid, "Swamp", 1, 50, 1, 1, "sunny", "0", 1);
         ServerMaps.local_add_line_2(0, Vector3.zero, 0, 0, 0);
