@@ -418,10 +418,10 @@ public class createmutantes : MonoBehaviour
             if (updateLightMap)
                 change_lightmap();
 
-            GameObject litlleblacknew79979 = (GameObject)Instantiate(CameraBlackPrefab);
-            litlleblacknew79979.name = "CameraBlack";
-            if (litlleblacknew79979)
-                litlleblacknew79979.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
+            GameObject camerablack = (GameObject)Instantiate(CameraBlackPrefab);
+            camerablack.name = "CameraBlack";
+            if (camerablack)
+                camerablack.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
             return;
         }
         else
@@ -439,19 +439,19 @@ public class createmutantes : MonoBehaviour
                 // intro UI.
                 activarZombies();
 
-                GameObject litlleblacknew79979 = (GameObject)Instantiate(CameraBlackPrefab);
-                litlleblacknew79979.name = "CameraBlack";
-                if (litlleblacknew79979)
-                    litlleblacknew79979.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
+                GameObject camerablack = (GameObject)Instantiate(CameraBlackPrefab);
+                camerablack.name = "CameraBlack";
+                if (camerablack)
+                    camerablack.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
                 return;
             }
 
 
             if (DeadHunter.MODE_TRAILER)
             {
-                GameObject findmusicobj79797 = GameObject.Find("music");
-                if (findmusicobj79797)
-                    findmusicobj79797.SetActive(false);
+                GameObject musicobj = GameObject.Find("music");
+                if (musicobj)
+                    musicobj.SetActive(false);
 
                 GameObject SceneMODETRAILER = (GameObject)Instantiate(Resources.Load("Prefabs/MODETRAILER"));
 
@@ -459,9 +459,9 @@ public class createmutantes : MonoBehaviour
 
             if (DeadHunter.MODE_SCENEPREVIEW)
             {
-                GameObject findmusicobj79797 = GameObject.Find("music");
-                if (findmusicobj79797)
-                    findmusicobj79797.SetActive(false);
+                GameObject musicobj = GameObject.Find("music");
+                if (musicobj)
+                    musicobj.SetActive(false);
 
                 string namescene = "Prefabs/SCENEPREVIEW" + DeadHunter.SCENEPREVIEW;
                 GameObject SceneMODETRAILER = (GameObject)Instantiate(Resources.Load(namescene));
@@ -502,10 +502,10 @@ public class createmutantes : MonoBehaviour
 
                 activarZombies();
 
-                GameObject litlleblacknew79979 = (GameObject)Instantiate(CameraBlackPrefab);
-                litlleblacknew79979.name = "CameraBlack";
-                if (litlleblacknew79979)
-                    litlleblacknew79979.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
+                GameObject camerablack = (GameObject)Instantiate(CameraBlackPrefab);
+                camerablack.name = "CameraBlack";
+                if (camerablack)
+                    camerablack.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
                 return;
             }
 
@@ -519,10 +519,10 @@ public class createmutantes : MonoBehaviour
 
                 activarZombies();
 
-                GameObject litlleblacknew79979 = (GameObject)Instantiate(CameraBlackPrefab);
-                litlleblacknew79979.name = "CameraBlack";
-                if (litlleblacknew79979)
-                    litlleblacknew79979.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
+                GameObject camerablack = (GameObject)Instantiate(CameraBlackPrefab);
+                camerablack.name = "CameraBlack";
+                if (camerablack)
+                    camerablack.SendMessage("activarfromblackSLOW", SendMessageOptions.DontRequireReceiver);
                 return;
             }
 
@@ -531,10 +531,10 @@ public class createmutantes : MonoBehaviour
             if (findlimitscamera)
                 Destroy(findlimitscamera);
 
-            GameObject litlleblacknew79978 = (GameObject)Instantiate(CameraBlackPrefab);
-            litlleblacknew79978.name = "CameraBlack";
-            if (litlleblacknew79978)
-                litlleblacknew79978.SendMessage("activarfromblack", SendMessageOptions.DontRequireReceiver);
+            GameObject newcamerablack = (GameObject)Instantiate(CameraBlackPrefab);
+            newcamerablack.name = "CameraBlack";
+            if (newcamerablack)
+                newcamerablack.SendMessage("activarfromblack", SendMessageOptions.DontRequireReceiver);
 
             recopilate_spawns();
 
@@ -717,11 +717,11 @@ public class createmutantes : MonoBehaviour
             //add SpawnPlayers
             GameObject Spawnsplayer = GameObject.Find("SpawnsPlayer");
             SpawnPlayerValues[] spawnplayervalues = new SpawnPlayerValues[Spawnsplayer.transform.childCount];
-            int id82398 = 0;
+            int idspawnplayer = 0;
             foreach (Transform child in Spawnsplayer.transform)
             {
-                spawnplayervalues[id82398] = child.GetComponent<SpawnPlayerValues>();
-                id82398++;
+                spawnplayervalues[idspawnplayer] = child.GetComponent<SpawnPlayerValues>();
+                idspawnplayer++;
             }
             // SpawnPlayerID indexes the SpawnsPlayer children in hierarchy order.
             zombiemp_control.francotiradorIA_position = spawnplayervalues[LoadMission.SpawnPlayerID].transform.position + new Vector3(0,1,0);
