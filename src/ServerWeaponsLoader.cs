@@ -20,11 +20,11 @@ public class ServerWeaponsLoader : MonoBehaviour
 
     private const string VERSION_REMOTE_SERVER_URL = "http://assets.example/zhunter/AssetBundles/weapons/android/version.txt";
 
-    private const string VERSION_LOCAL_SERVER_URL = "127.0.0.1/android/weapons/{0}/version.txt";
+    private const string VERSION_LOCAL_SERVER_URL = "http://127.0.0.1/android/weapons/{0}/version.txt";
 
     private const string BUNDLE_REMOTE_SERVER_URL = "http://assets.example/zhunter/AssetBundles/weapons/android/WeaponsBundle.unity3d";
 
-    private const string BUNDLE_LOCAL_SERVER_URL = "127.0.0.1/android/weapons/{0}/WeaponsBundle.unity3d";
+    private const string BUNDLE_LOCAL_SERVER_URL = "http://127.0.0.1/android/weapons/{0}/WeaponsBundle.unity3d";
 
     private static string bundle_name = string.Empty;
 
@@ -148,7 +148,7 @@ public class ServerWeaponsLoader : MonoBehaviour
 
         if (useLocalServer)
         {
-            bundle_name = BUNDLE_LOCAL_SERVER_URL;
+            bundle_name = string.Format(BUNDLE_LOCAL_SERVER_URL, getCountry());
         }
         else
         {
@@ -215,7 +215,7 @@ public class ServerWeaponsLoader : MonoBehaviour
 
     public void ResetToBuiltIn()
     {
-        string url = useLocalServer ? VERSION_LOCAL_SERVER_URL : VERSION_REMOTE_SERVER_URL;
+        string url = useLocalServer ? string.Format(VERSION_LOCAL_SERVER_URL, getCountry()) : VERSION_REMOTE_SERVER_URL;
         AssetBundleLoaderManager.Unload(url, true);
         SaveLoadData.saveInt(url, BUILT_IN_VERSION, false);
         SaveLoadData.SaveLong(VERSION_LASTCHECK, 0);
@@ -224,7 +224,7 @@ public class ServerWeaponsLoader : MonoBehaviour
     public IEnumerator DownloadWeaponsFromServer()
     {
         SaveLoadData.SaveLong(VERSION_LASTCHECK, System.DateTime.Now.Ticks);
-        string url = useLocalServer ? VERSION_LOCAL_SERVER_URL : VERSION_REMOTE_SERVER_URL;
+        string url = useLocalServer ? string.Format(VERSION_LOCAL_SERVER_URL, getCountry()) : VERSION_REMOTE_SERVER_URL;
         WWW request = new WWW(url);
         yield return request;
         if (string.IsNullOrEmpty(request.error))
@@ -233,8 +233,8 @@ public class ServerWeaponsLoader : MonoBehaviour
             if (serverVersion > 1)
             {
                 Debug.Log("[ServerWeaponsLoader] Server version: " + serverVersion);
-                url = useLocalServer ? BUNDLE_LOCAL_SERVER_URL : BUNDLE_REMOTE_SERVER_URL;
-                CoroutineWrapper cw = new CoroutineWrapper(this, AssetBundleLoaderManager.downloadAssetBundle(url, serverVersion));
+                string bundle_url = useLocalServer ? string.Format(BUNDLE_LOCAL_SERVER_URL, getCountry()) : BUNDLE_REMOTE_SERVER_URL;
+                CoroutineWrapper cw = new CoroutineWrapper(this, AssetBundleLoaderManager.downloadAssetBundle(bundle_url, serverVersion));
                 yield return cw.coroutine;
                 if ((int)cw.result == 1)
                 {
@@ -248,7 +248,7 @@ public class ServerWeaponsLoader : MonoBehaviour
     private IEnumerator updateWeaponsFromServer()
     {
 
-        string url = useLocalServer ? VERSION_LOCAL_SERVER_URL : VERSION_REMOTE_SERVER_URL;
+        string url = useLocalServer ? string.Format(VERSION_LOCAL_SERVER_URL, getCountry()) : VERSION_REMOTE_SERVER_URL;
         int version = GetCurrentLocalVersion(url);
         WWW request = new WWW(url);
         yield return request;
@@ -258,9 +258,9 @@ public class ServerWeaponsLoader : MonoBehaviour
             if (serverVersion > 1)
             {
                 Debug.Log("[ServerWeaponsLoader] Server version: " + serverVersion);
-                url = useLocalServer ? BUNDLE_LOCAL_SERVER_URL : BUNDLE_REMOTE_SERVER_URL;
+                string bundle_url = useLocalServer ? string.Format(BUNDLE_LOCAL_SERVER_URL, getCountry()) : BUNDLE_REMOTE_SERVER_URL;
 
-                CoroutineWrapper cw = new CoroutineWrapper(this, AssetBundleLoaderManager.downloadAssetBundle(url, serverVersion));
+                CoroutineWrapper cw = new CoroutineWrapper(this, AssetBundleLoaderManager.downloadAssetBundle(bundle_url, serverVersion));
                 yield return cw.coroutine;
                 if ((int)cw.result == 1)
                 {
@@ -274,7 +274,7 @@ public class ServerWeaponsLoader : MonoBehaviour
 
     public int GetCurrentLocalVersion()
     {
-        string url = useLocalServer ? VERSION_LOCAL_SERVER_URL : VERSION_REMOTE_SERVER_URL;
+        string url = useLocalServer ? string.Format(VERSION_LOCAL_SERVER_URL, getCountry()) : VERSION_REMOTE_SERVER_URL;
         return SaveLoadData.loadInt(url, BUILT_IN_VERSION);
     }
 }

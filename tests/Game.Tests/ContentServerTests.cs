@@ -13,6 +13,7 @@ public class ContentServerTests : PlayerTest, IDisposable
 {
     readonly string folder = Path.Combine(Path.GetTempPath(), "content-" + Guid.NewGuid().ToString("N"));
     readonly HttpListener server;
+    readonly int port;
     readonly int hearts = DeadHunter.heart_every_minutes;
 
     public ContentServerTests()
@@ -25,7 +26,7 @@ public class ContentServerTests : PlayerTest, IDisposable
         Put(typeof(ServerOffersLoader), "BUNDLE_NAME", Bundle(
             ("OneTimeOffers.txt", "offerID;41;title;M16 SALE;weapon;2;level;0;custom;0;price;0;coin;0;percentage;30;time;0;mission;0;mingold;0;maxgold;0;minmoney;0;maxmoney;0\n"),
             ("IAP_GENERA.txt", "name;Starter Pack;id;starter;1.99;500;pct;0;type;1;icon;0;deal;0;start;0;end;0\n")));
-        server = ContentServer.Start(folder, 0, out int port);
+        server = ContentServer.Start(folder, 0, out port);
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "assets.example=127.0.0.1:" + port);
     }
 
@@ -80,6 +81,20 @@ public class ContentServerTests : PlayerTest, IDisposable
         // the price field, or beside it when the bundle's 30% offer on it is running
         var shop = UnityEngine.Object.FindObjectOfType<WeaponShopControl>();
         Assert.Contains("1500", new[] { shop.weapon_money.text, shop.weapon_money_before_sale.text });
+    }
+
+    [Fact]
+    public void TheLocalServerOptionAsksThisMachineInTheSystemLanguagesFolder()
+    {
+        Play("main", 1);
+        File.Copy(folder + "/zhunter/AssetBundles/weapons/android/WeaponsBundle.unity3d", Path.Combine(Directory.CreateDirectory(folder + "/android/weapons/en").FullName, "WeaponsBundle.unity3d"));
+        File.WriteAllText(folder + "/android/weapons/en/version.txt", "2\n");
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "127.0.0.1=127.0.0.1:" + port);
+        ServerWeaponsLoader loader = new GameObject("local").AddComponent<ServerWeaponsLoader>();   // useLocalServer as the script sets it
+        loader.StartCoroutine(loader.DownloadWeaponsFromServer());
+        Engine.Frames(5);
+        Assert.NotNull(AssetBundleLoaderManager.getAssetBundle(ServerWeaponsLoader.BUNDLE_NAME));
+        Assert.Equal(2, loader.GetCurrentLocalVersion());
     }
 
     [Fact]
