@@ -373,6 +373,7 @@ public class ui_download_level : MonoBehaviour {
 		ui_downloading_text.text = LoadLanguage.gettext("ARCHIVO YA DESCARGADO ANTERIORMENTE"); 
 		ui_downloading_text.Commit();
 		
+		isdownloading = false;
 		play_downloadedlevel();
 	
 		yield break;
@@ -621,7 +622,7 @@ public class ui_download_level : MonoBehaviour {
 	 
 	 
 	 Debug.Log("Downloading Top Levels: " + myurl);
-	  w = new WWW(myurl);
+	  WWW w = new WWW(myurl);
 	  
 	  yield return w;
 	

@@ -141,6 +141,27 @@ public class LevelMenuTests : PlayerTest, IDisposable
     }
 
     [Fact]
+    public void ACodeFromALinkIsSavedAsItsLevelWhileTheTopListComesDown()
+    {
+        Hold("k3x9");
+        DeadHunter.downloadFromURL = true;   // as the link that opens the game sets them
+        DeadHunter.URLLevel = "k3x9";
+        Play("ServerMaps", 8);
+        Assert.Equal(File.ReadAllText(Held("k3x9")), File.ReadAllText(Local("k3x9")));
+        Assert.Equal("room", Scene);
+    }
+
+    [Fact]
+    public void ACodeAlreadyHeldWithNoHeartsLeftClosesTheWindow()
+    {
+        EncryptedPlayerPrefs.SetInt("actual_hearts", 0);
+        Download("ztemplate2");
+        Assert.Equal("ServerMaps", Scene);
+        Assert.Null(Find("ui_download_level(Clone)"));
+        Assert.NotNull(Find("btn_more_energy"));
+    }
+
+    [Fact]
     public void ACodeTheServerDoesNotHoldSaysSo()
     {
         Download("zzzz");
