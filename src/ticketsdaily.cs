@@ -108,9 +108,10 @@ public class ticketsdaily : MonoBehaviour
 		else
 		{
 			// Without streak mode, each new day only increases the count and never resets it.
-			if (actualday > dayslogged)
+			if (actualday > lastdaylogged)
 			{
 				dayslogged ++;
+				PlayerPrefs.SetInt ("lastdaylogged",actualday);
 				PlayerPrefs.SetInt ("dayslogged",dayslogged);
 				
 			}

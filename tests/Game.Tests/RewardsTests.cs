@@ -107,6 +107,19 @@ public class RewardsTests : PlayerTest
         Assert.Null(GameObject.Find("DAILY REWARD"));
     }
 
+    [Fact]
+    public void TheFiveDayStreakCountsADayOnceHoweverOftenItOpens()
+    {
+        FirstRunThenDaysPass(5);
+        UseRewardSystem("nuevoRewards");
+        Visit();
+        Assert.Equal("3", Text("daysleft_text"));
+        Send("btn_cerrar", "SimulateClick");
+        Object.Instantiate(Resources.Load("Prefabs/ui_ticketsdaily5days"));   // opened again the same day, as Rewards does
+        Engine.Frames(1);
+        Assert.Equal("3", Text("daysleft_text"));
+    }
+
     [Theory]
     [InlineData("nuevoRewards", "DAILY REWARD")]
     [InlineData("newRewardExplorer", "ui_ticketsdailyExplorer(Clone)")]
